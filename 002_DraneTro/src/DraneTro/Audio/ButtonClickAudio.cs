@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DraneTro.ExtensionMethods;
+
+using UnityEngine.Audio;
+
+using UnityEngine.EventSystems;
+
+namespace DraneTro.Audio
+{
+    public class ButtonClickAudio : AudioPlayerComponent, IPointerClickHandler
+    {
+        /// <summary>
+        /// Called for every click the EventSystem delivers to this object, so an EventSystem and a
+        /// raycaster must be present.
+        /// </summary>
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            m_player.Play();
+        }
+    }
+}

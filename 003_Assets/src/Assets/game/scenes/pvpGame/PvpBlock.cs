@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace Assets.game.scenes.pvpGame {
+
+public class PvpBlock : MonoBehaviour {
+  #region API
+
+  /// <summary>
+  /// Reuses an existing block in the scene, otherwise spawns the prefab at the StartPoint, which
+  /// must exist.
+  /// </summary>
+  public static PvpBlock Load() {
+    var scene = FindObjectOfType<PvpBlock>();
+    if (scene != null) return scene;
+
+    var start = FindObjectOfType<StartPoint>();
+
+    var prefab = Resources.Load<PvpBlock>("PvpBlock");
+    scene = Instantiate(prefab,
+        start.transform.position,
+        Quaternion.identity);
+
+    return scene;
+  }
+
+  public void Open() {
+  }
+
+  public void Close() {
+    gameObject.SetActive(true);
+  }
+
+  #endregion
+}
+
+}
