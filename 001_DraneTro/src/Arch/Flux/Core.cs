@@ -49,6 +49,11 @@ namespace DraneTro.Arch.Flux
 		/// Waits until specified callbacks are called.
 		/// </summary>
 		void WaitFor(params string[] dispatchTokens);
+
+		/// <summary>
+		/// Passes the action through the middleware chain to the registered callbacks.
+		/// </summary>
+		object Dispatch(IAction action);
 	}
 
 	/// <summary>

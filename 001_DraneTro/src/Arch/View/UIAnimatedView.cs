@@ -1,5 +1,5 @@
 using System;
-using DraneTro.Arch.View.Resolvers;
+using DraneTro.Async;
 using DraneTro.Tweens;
 using UnityEngine;
 using UnityEngine.Events;

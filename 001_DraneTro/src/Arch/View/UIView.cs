@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using Debug = UnityEngine.Debug;
 using DraneTro.Async;
 

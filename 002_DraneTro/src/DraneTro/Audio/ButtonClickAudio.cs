@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DraneTro.ExtensionMethods;
-
-using UnityEngine.Audio;
 
 using UnityEngine.EventSystems;
 

@@ -23,7 +23,7 @@ namespace DraneTro.Arch.View.Grids
 			if (m_viewMapper == null)
 			{
 				m_viewMapper = new PooledKeyedViewMapper(
-					it => ResolveItemView(model, it), (RectTransform)rectTransform, instantiateInWorldSpace:false
+					it => ResolveItemView(model, it), (RectTransform)rectTransform, worldPositionStays:false
 				);
 			}
 		}
@@ -46,7 +46,7 @@ namespace DraneTro.Arch.View.Grids
 				
 				// At the first item, or when the item would overflow the row, a new row starts by
 				// looking ahead to measure its width and tallest item.
-				if (!height.HasValue || x + itemSize.x > maxWidth)
+				if (!height.HasValue || x + itemSize.x > maxWidth + m_offset.left)
 				{
 					float maxItemHeight = itemSize.y;
 					float aggregatedItemWidth = itemSize.x;
@@ -91,7 +91,7 @@ namespace DraneTro.Arch.View.Grids
 
 					// Alignment shares out the spare width as 0, ½ or all; with 10 spare and
 					// Center, the row shifts 5.
-					x = (maxWidth - aggregatedItemWidth) * offset + m_offset.left - m_offset.right;
+					x = m_offset.left + (maxWidth - aggregatedItemWidth) * offset;
 				}
 
 				var refPt = new Vector2(x, -y);

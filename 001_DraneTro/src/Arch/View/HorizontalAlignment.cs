@@ -1,0 +1,9 @@
+namespace DraneTro.Arch.View
+{
+    public enum HorizontalAlignment
+    {
+        Left,
+        Center,
+        Right,
+    }
+}

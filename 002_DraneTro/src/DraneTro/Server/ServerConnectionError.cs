@@ -1,0 +1,9 @@
+namespace DraneTro.Server
+{
+	public enum ServerConnectionError
+	{
+		Unknown,
+		Timeout,
+		Disconnected,
+	}
+}

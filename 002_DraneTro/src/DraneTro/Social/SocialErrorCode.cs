@@ -1,0 +1,9 @@
+namespace DraneTro.Social
+{
+    public enum SocialErrorCode
+    {
+        Unknown,
+        NotAuthenticated,
+        Canceled,
+    }
+}

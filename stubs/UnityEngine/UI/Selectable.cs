@@ -1,0 +1,71 @@
+// Stand-in for UnityEngine.UI's Selectable, Button and ScrollRect: state and events, nothing drawn.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] private bool m_Interactable = true;
+
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+
+        /// <summary>
+        /// As in Unity, an enabled CanvasGroup above (or on) the object that is not interactable blocks it.
+        /// </summary>
+        public virtual bool IsInteractable()
+        {
+            for (var t = transform; !(t is null); t = t.parent)
+                foreach (var group in t.GetComponents<CanvasGroup>())
+                    if (group.enabled && !group.interactable) return false;
+            return m_Interactable;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            m_OnClick.Invoke();
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        [Serializable]
+        public class ScrollRectEvent : UnityEvent<Vector2>
+        {
+        }
+
+        [SerializeField] private RectTransform m_Content;
+        [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
+        // Nothing is laid out, so the position is kept as a value; the content does not move.
+        private Vector2 m_normalizedPosition = new Vector2(0f, 1f);
+
+        public RectTransform content { get { return m_Content; } }
+        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } }
+
+        public float horizontalNormalizedPosition
+        {
+            get { return m_normalizedPosition.x; }
+            set { m_normalizedPosition.x = value; m_OnValueChanged.Invoke(m_normalizedPosition); }
+        }
+
+        public float verticalNormalizedPosition
+        {
+            get { return m_normalizedPosition.y; }
+            set { m_normalizedPosition.y = value; m_OnValueChanged.Invoke(m_normalizedPosition); }
+        }
+    }
+}
