@@ -17,7 +17,6 @@ namespace DraneTro.Ads.AdMob
 		private readonly string m_appId;
 		private readonly AdMobAdUnitIDs m_adUnitIDs;
 		private readonly bool m_testMode;
-		private readonly bool m_autocacheInterstitial;
 
 		private bool m_isInitialized;
 		private BannerView m_bannerView;
@@ -344,8 +343,9 @@ namespace DraneTro.Ads.AdMob
 
 			m_interstitialCompleter.Complete ();
 			m_interstitialCompleter = null;
+			DestroyInterstitial ();
 
-			if (m_autocacheInterstitial) {
+			if (interstitialAutoCaching) {
 				LoadInterstitial ();
 			}
 		}

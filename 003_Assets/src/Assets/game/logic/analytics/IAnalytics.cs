@@ -16,6 +16,7 @@ public interface IAnalytics {
 	void StartLevel(string level, int numPerSession, GameControlMode gameControlMode);
 	void LevelCompleted(GameResultBundle result, float time, bool isReplay);
 
+	void BuyItem(string item, ItemRarity rarity);
 	void PurchaseItem(string item, ItemRarity rarity);
 	void PurchaseStarterpack(string item);
 	void PurchaseTicket(string item);

@@ -10,7 +10,6 @@ using DraneTro.Async;
 using DraneTro.Config;
 using DraneTro.Storage;
 using DraneTro.Switchers;
-using DraneTro.Switchers.BunchOfItems;
 using DraneTro.Unity;
 
 namespace Assets.game.scenes.interators

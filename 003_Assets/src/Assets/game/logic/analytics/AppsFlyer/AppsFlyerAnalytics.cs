@@ -8,7 +8,8 @@ public class AppsFlyerAnalytics : IAnalytics {
 	public void BuyChapter(string chapter) {}
 
 	/// <summary>
-	/// Not part of IAnalytics; nothing calls it through the interface.
+	/// Called through IAnalytics when the collection buys an item; dropped here like the other
+	/// non-ad events.
 	/// </summary>
 	public void BuyItem(string item, Assets.game.model.item.ItemRarity rarity) {}
 

@@ -1,0 +1,6 @@
+namespace Assets.game.logic.analytics {
+public enum AnalyticArgType {
+	Int,
+	String
+}
+}

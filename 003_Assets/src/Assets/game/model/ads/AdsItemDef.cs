@@ -1,0 +1,7 @@
+namespace Assets.game.model.ads
+{
+    public class AdsItemDef
+    {
+        public AdsActionDef[] actions;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.game.model.item
+{
+    public enum ItemRarity
+    {
+        Common,
+        Rare,
+        Epic
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.game.model.itemSet
+{
+    public enum ItemSetType
+    {
+        KNIFE,
+        BOX,
+        CHAR
+    }
+}

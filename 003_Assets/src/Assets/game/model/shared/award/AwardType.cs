@@ -1,0 +1,12 @@
+namespace Assets.game.model.shared.award
+{
+    public enum AwardType
+    {
+        Knife,
+        Character,
+        Box,
+        Gold,
+        Ticket,
+        Empty
+    }
+}
