@@ -10,6 +10,8 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_gameObject; } }
         public Transform transform { get { return m_gameObject.transform; } }
+        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+        public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
@@ -85,6 +87,11 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> m_coroutines = new List<Coroutine>();
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
 
         /// <summary>
         /// Runs the routine up to its first yield now; the frames resume it. Fails on an inactive object.

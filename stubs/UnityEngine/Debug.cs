@@ -11,6 +11,8 @@ namespace UnityEngine
         public static void LogError(object message) { Console.Error.WriteLine(message); }
         public static void LogErrorFormat(string format, params object[] args) { Console.Error.WriteLine(format, args); }
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
+        // Nothing is drawn.
+        public static void DrawRay(Vector3 start, Vector3 dir) { }
     }
 
     public class UnityException : Exception

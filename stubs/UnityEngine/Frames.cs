@@ -93,6 +93,8 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
+        // Frames are simulated at the steps given, so there is no jitter to smooth.
+        public static float smoothDeltaTime { get { return deltaTime; } }
         // Frames are simulated, so real time is the sum of the frames' unscaled steps.
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get { return m_timeScale; } set { m_timeScale = value; } }

@@ -27,6 +27,8 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_transform; } }
+        public GameObject gameObject { get { return this; } }
+        public string tag { get; set; } = "Untagged";
         public bool activeSelf { get { return m_activeSelf; } }
 
         public bool activeInHierarchy
@@ -115,7 +117,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(name, true) { m_activeSelf = m_activeSelf };
+            var copy = new GameObject(name, true) { m_activeSelf = m_activeSelf, tag = tag };
             map.Add(this, copy);
             map.Add(m_transform, copy.m_transform);
             foreach (var component in m_components)

@@ -59,6 +59,28 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
+            return Instantiate(original, parent, worldPositionStays, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return Instantiate(original, position, rotation, null);
+        }
+
+        /// <summary>
+        /// The copy is at that world position and rotation, under the parent if one is given, before its Awake runs.
+        /// </summary>
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return Instantiate(original, parent, true, transform =>
+            {
+                transform.position = position;
+                transform.rotation = rotation;
+            });
+        }
+
+        private static T Instantiate<T>(T original, Transform parent, bool worldPositionStays, System.Action<Transform> place) where T : Object
+        {
             var source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var copy = source.CloneTree(map);
@@ -70,10 +92,12 @@ namespace UnityEngine
             {
                 transform.localPosition = source.transform.position;
                 transform.localScale = source.transform.lossyScale;
+                transform.localRotation = source.transform.rotation;
             }
             copy.m_asset = false;
             Frames.roots.Add(copy);
             if (parent != null) transform.SetParent(parent, worldPositionStays);
+            if (place != null) place(transform);
             if (copy.activeInHierarchy) copy.SetActiveInHierarchy(true);
             return (T)map[original];
         }
@@ -86,6 +110,20 @@ namespace UnityEngine
                 if (found != null) return found;
             }
             return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (var root in Frames.roots.ToArray()) Collect(root.transform, found);
+            return found.ToArray();
+        }
+
+        private static void Collect<T>(Transform transform, List<T> found)
+        {
+            if (!transform.gameObject.activeSelf) return;
+            found.AddRange(transform.gameObject.GetComponents<T>());
+            for (var i = 0; i < transform.childCount; i++) Collect(transform.GetChild(i), found);
         }
     }
 }

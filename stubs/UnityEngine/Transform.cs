@@ -21,6 +21,12 @@ namespace UnityEngine
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
 
+        public void SetAsLastSibling()
+        {
+            if (!(m_parent is null)) { m_parent.m_children.Remove(this); m_parent.m_children.Add(this); }
+            else if (Frames.roots.Remove(gameObject)) Frames.roots.Add(gameObject);
+        }
+
         public Vector3 localPosition
         {
             get { var p = m_anchoredPosition + AnchorOffset(); return new Vector3(p.x, p.y, m_z); }
@@ -38,6 +44,19 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return m_parent is null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
         public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
 
+        public Quaternion rotation
+        {
+            get { return m_parent is null ? m_localRotation : m_parent.rotation * m_localRotation; }
+            set { m_localRotation = m_parent is null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+        }
+
+        // Turns about the axis in local space, as Unity's default Space.Self does.
+        public void Rotate(Vector3 axis, float angle) { m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
+        public void Rotate(Vector3 eulers) { m_localRotation = m_localRotation * Quaternion.Euler(eulers); }
+
+        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
+
         public void SetParent(Transform parent)
         {
             SetParent(parent, true);
@@ -50,6 +69,7 @@ namespace UnityEngine
             var was = go.activeInHierarchy;
             var position = this.position;
             var scale = lossyScale;
+            var rotation = this.rotation;
             Detach();
             if (parent is null) Frames.roots.Add(go);
             else
@@ -60,6 +80,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 this.position = position;
+                this.rotation = rotation;
                 m_localScale = parent is null ? scale : Divide(scale, parent.lossyScale);
             }
             if (was != go.activeInHierarchy) go.SetActiveInHierarchy(!was);

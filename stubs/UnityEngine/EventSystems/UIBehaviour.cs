@@ -17,6 +17,11 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
+        public Vector2 position { get; set; }
+        public Vector2 pressPosition { get; set; }
+
+        // Every canvas here is screen-space overlay, which has no event camera.
+        public Camera pressEventCamera { get { return null; } }
     }
 
     public interface IPointerClickHandler

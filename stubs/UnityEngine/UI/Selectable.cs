@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI's Selectable, Button and ScrollRect: state and events, nothing drawn.
+// Stand-in for UnityEngine.UI's Selectable, Button, Toggle, Slider and ScrollRect: state and events, nothing drawn.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,8 +8,12 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         [SerializeField] private bool m_Interactable = true;
+        [SerializeField] private Image m_TargetGraphic;
+        [SerializeField] private SpriteState m_SpriteState;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public Image image { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
+        public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; } }
 
         /// <summary>
         /// As in Unity, an enabled CanvasGroup above (or on) the object that is not interactable blocks it.
@@ -39,6 +43,29 @@ namespace UnityEngine.UI
             if (!IsActive() || !IsInteractable()) return;
             m_OnClick.Invoke();
         }
+    }
+
+    [Serializable]
+    public struct SpriteState
+    {
+        [SerializeField] private Sprite m_PressedSprite;
+
+        public Sprite pressedSprite { get { return m_PressedSprite; } set { m_PressedSprite = value; } }
+    }
+
+    public class Toggle : Selectable
+    {
+        [SerializeField] private bool m_IsOn;
+
+        public bool isOn { get { return m_IsOn; } set { m_IsOn = value; } }
+    }
+
+    // The value is stored as given: a blank prefab cannot carry the range a real one sets.
+    public class Slider : Selectable
+    {
+        [SerializeField] private float m_Value;
+
+        public float value { get { return m_Value; } set { m_Value = value; } }
     }
 
     public class ScrollRect : UIBehaviour

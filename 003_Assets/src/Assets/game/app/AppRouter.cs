@@ -84,7 +84,7 @@ namespace Assets.game.app
         /// </summary>
         Future OpenLoader(Func<ProgressHandler, Future> action)
         {
-            activeScene.ApplySceneEvent(SceneEvent.OnPaused);
+            activeScene.ApplySceneEvent(SceneEvent.Pause);
             var completer = new Completer();
             var loaderScene = new LoaderScene();
             loaderScene.Load(action)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DraneTro.Arch.App;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Pools;

@@ -88,7 +88,7 @@ namespace Assets.game.scenes.collection
                     // Affordable items split by price type so ad-priced ones show a watch prompt
                     // instead of a cost.
                     if (m_priceHelper.CanBuy(def.key, def.price))
-                        return def.price.type == PriceType.Ads ? KnifeState.AvailableByAds : KnifeState.AvailableByPrice;
+                        return def.price.type == PriceType.Ads ? KnifeState.LockedAdsBuy : KnifeState.LockedBuy;
 
                     return KnifeState.LockedRequirement;
                 }), price, Atom.Func(() => ItemUtils.GetRarityKey(def.rarity)), Atom.Func(() => m_resources.LoadSprite(def.icon)), 

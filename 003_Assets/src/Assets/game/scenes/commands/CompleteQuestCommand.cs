@@ -124,7 +124,7 @@ namespace Assets.game.scenes.commands {
 										// The quest is marked complete before the gold is taken,
 										// and both happen only on this path.
 										m_quests.CompleteQuest();
-										m_account.TakeGold(goldAmount);
+										m_account.DecrementGold(goldAmount);
 									}
 									return Future.Value();
 								}

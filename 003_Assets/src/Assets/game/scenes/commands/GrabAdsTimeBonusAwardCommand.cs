@@ -71,8 +71,6 @@ namespace Assets.game.scenes.commands {
         .Then((button) => button == AlertButton.Positive ? Future.Value() : Future.Error(new OperationCanceledException()));
     }
 
-    class NoAdsAvailableException : Exception { }
-
 
   }
 }

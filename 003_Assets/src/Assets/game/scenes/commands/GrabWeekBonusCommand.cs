@@ -1,5 +1,4 @@
 using DraneTro.Async;
-using DraneTro.Commands;
 using DraneTro.Localization;
 using DraneTro.Unity;
 using Assets.game.commands;

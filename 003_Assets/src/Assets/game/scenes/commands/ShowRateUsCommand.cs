@@ -1,7 +1,6 @@
 using UnityEngine;
 using DraneTro.Async;
 using DraneTro.Unity;
-using rateUs = Assets.game.logic.rateUs;
 using analytics = Assets.game.logic.analytics;
 
 
@@ -10,7 +9,7 @@ namespace Assets.game.scenes.commands {
 
     readonly IAppRouter m_router;
     readonly AppSettings m_appSettings = Locator.Resolve<AppSettings>();
-    readonly rateUs.RateUs m_rateUs = Locator.Resolve<rateUs.RateUs>();
+    readonly logic.rateUs.RateUs m_rateUs = Locator.Resolve<logic.rateUs.RateUs>();
     readonly analytics.IAnalytics m_analuytics = Locator.Resolve<analytics.IAnalytics>();
 
     public ShowRateUsCommand(IAppRouter router) {

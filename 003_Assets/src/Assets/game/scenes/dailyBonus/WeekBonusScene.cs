@@ -27,8 +27,8 @@ namespace Assets.game.scenes.dailyBonus
         {
             var canGetBonusAtom = Atom.Func(() => m_weekBonus.canGetNextBonus.value);
             return new WeekBonusViewModel(
-                                    days: Atom.Func(() => Enumerable.Range(1, m_weekBonus.daysCount).Select(day => CreateItemViewModel(m_weekBonus.GetAwardByDay(day), day)).ToArray()),
-                                    isEnabled: canGetBonusAtom,
+                                    items: Atom.Func(() => Enumerable.Range(1, m_weekBonus.daysCount).Select(day => CreateItemViewModel(m_weekBonus.GetAwardByDay(day), day)).ToArray()),
+                                    canGrab: canGetBonusAtom,
                                     timeLeft: Atom.Func(() =>
                                                         {
 
@@ -50,7 +50,7 @@ namespace Assets.game.scenes.dailyBonus
                                                                           : (minutes >= 1 ? "TIME_M_S" : "TIME_S");
                                                             return key.Localize("hour", hours, "min", minutes, "sec", seconds);
                                                         }),
-                                    onClose: () =>
+                                    onGrab: () =>
                                              {
                                                  // Closing while no bonus is claimable does nothing,
                                                  // so the scene stays open; otherwise the bonus is

@@ -64,7 +64,7 @@ namespace Assets.game.scenes.game
         /// </summary>
         private IMutableAtom<int> m_visibleGold;
 
-        protected Audio.AudioPlayer m_theme;
+        protected AudioPlayer m_theme;
         private readonly SingleGameBundle m_bundle;
 
         /// <summary>
@@ -316,10 +316,10 @@ namespace Assets.game.scenes.game
                         Defines.UI.Chest,
                         new ChestModel(
                             new CollectionViewModel(
-                                Atom.Func(() =>
+                                () =>
                                 {
                                     return new IHasKey[] { CreateItem(award) };
-                                }),
+                                },
                                 CollectionItemViewResolver.Instance
                             ),
                             () =>

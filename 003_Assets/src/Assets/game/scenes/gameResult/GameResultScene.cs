@@ -6,7 +6,6 @@ using Assets.game.logic.ads;
 using Assets.game.logic.analytics;
 using Assets.game.logic.rateUs;
 using Assets.game.model.shared.award;
-using Assets.game.model.shared.level;
 using Assets.game.scenes.collection;
 using Assets.game.scenes.commands;
 using Assets.game.views.collection;

@@ -53,9 +53,9 @@ namespace Assets.game.scenes.levelInfo
                 Atom.Func(() => m_ads.IsGameRewardedReady),
                 () =>
                 {
-                    // Ignores play taps once the scene has left the Created state, so repeated
+                    // Ignores play taps once the scene is no longer Presented, so repeated
                     // taps cannot open more than one playground.
-                    if (sceneState != DraneTro.Unity.SceneState.Created)
+                    if (sceneState != DraneTro.Unity.SceneState.Presented)
                     {
                         return;
                     }

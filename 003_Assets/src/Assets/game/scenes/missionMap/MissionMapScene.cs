@@ -93,7 +93,7 @@ internal class MissionMapScene : SingleViewScene<LM_View, ILevelMap> {
             LoadLevelInfo(num, levelDef);
           }
           else {
-            context.Toast(Localize("LEVELSMAP_CHAPTER_LOCKED"));
+            context.Toast("LEVELSMAP_CHAPTER_LOCKED".Localize());
           }
         });
   }
@@ -137,7 +137,7 @@ internal class MissionMapScene : SingleViewScene<LM_View, ILevelMap> {
         chapterDef.key + " locked",
         CreateChapterHeader(num, chapterDef),
         new LMChapterLock(isLevelsCompleted, Atom.Func(()=> string.Empty)),
-        new LMChapterLock(isStarsCollected, Atom.Func(()=> Localize("LEVELSMAP_CHAPTER_LOCK_STARS",
+        new LMChapterLock(isStarsCollected, Atom.Func(()=> "LEVELSMAP_CHAPTER_LOCK_STARS".Localize(
             "current", starsCollected.value, "total", prevChapter.starsToNext))),
         Atom.Func(()=> canUnlock.value || chapterDef.price.type != PriceType.None),
         ()=> {
@@ -208,8 +208,8 @@ internal class MissionMapScene : SingleViewScene<LM_View, ILevelMap> {
 
   private ILMChapterHeader CreateChapterHeader(int num, ChapterDef chapterDef) {
     return new LMChapterHeader(
-        Atom.Func(()=> Localize("LEVELSMAP_CHAPTER_NUM", "num", num)),
-        Atom.Func(()=> Localize(chapterDef.name)));
+        Atom.Func(()=> "LEVELSMAP_CHAPTER_NUM".Localize("num", num)),
+        Atom.Func(()=> chapterDef.name.Localize()));
   }
   
   /// <summary>

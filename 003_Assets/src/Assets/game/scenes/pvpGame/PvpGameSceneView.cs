@@ -1,22 +1,16 @@
 using System;
 using System.Linq;
-using Assets.game.model.bundle;
-using Assets.game.model.player;
 using Assets.game.model.shared.award;
-using Assets.game.model.shared.bundle;
 using Assets.game.scenes.pvpChooseMode;
 using Assets.game.views.game;
 using Assets.game.views.pvpGame;
 using DraneTro.Async;
 using DraneTro.Audio;
-using DraneTro.CoreData;
-using DraneTro.logger;
-using DraneTro.Time;
 using DraneTro.Tweens;
 using DraneTro.Unity;
-using DraneTro.Utils;
 using GetOverIt.Trap;
 using UnityEngine;
+using static UnityEngine.Object;
 
 namespace Assets.game.scenes.pvpGame
 {

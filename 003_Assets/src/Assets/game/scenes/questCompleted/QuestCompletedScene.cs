@@ -1,7 +1,6 @@
 using Assets.game.scenes.helpers;
 using Assets.game.views.questCompleted;
 using DraneTro.Async;
-using DraneTro.Utils;
 using UnityEngine;
 
 namespace Assets.game.scenes.questCompleted

@@ -3,7 +3,6 @@ using Assets.game.scenes.helpers;
 using Assets.game.views.questNext;
 using DraneTro.Async;
 using DraneTro.Localization;
-using DraneTro.Utils;
 using DraneTro.Unity;
 
 namespace Assets.game.scenes.questNext

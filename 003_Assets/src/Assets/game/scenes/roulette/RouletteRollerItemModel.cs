@@ -1,12 +1,8 @@
 using Assets.game.logic.itemRepo;
-using Assets.game.logic.itemUtils;
-using Assets.game.model.content;
 using Assets.game.model.item;
-using Assets.game.model.player;
 using Assets.game.model.shared.award;
 using Assets.game.views.roulette;
 using DraneTro.Async;
-using DraneTro.CoreData;
 using DraneTro.Localization;
 using DraneTro.resources;
 using DraneTro.Unity;

@@ -41,7 +41,7 @@ namespace Assets.game.scenes.starterpack {
             // follows a change of the current item.
             IStarterpackViewModel viewModel = new StarterpackViewModel(
                 Atom.Func(() => m_priceHelper.GetLocalizedPrice(m_starterpack.currentItem.key, PriceDef.NewReal())),
-                buy: () => {
+                onBuy: () => {
                     Buy();
                 }
             );

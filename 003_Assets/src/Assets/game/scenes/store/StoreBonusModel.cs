@@ -74,7 +74,7 @@ namespace Assets.game.scenes.store {
 
         public ITextButton action {
             get {
-                return Atom.Of(ref m_actionMem, () => new TextButton(title: Atom.Value("toggle ads"), onClick: () => {
+                return Atom.Of(ref m_actionMem, () => new TextButton(text: Atom.Value("toggle ads"), onTap: () => {
                     // This switches the account's ad flag to the opposite state, then rechecks the
                     // banner so it matches the new flag.
                     if (m_account.adsDisabled.value) {
@@ -105,7 +105,7 @@ namespace Assets.game.scenes.store {
 
         public ITextButton action {
             get {
-                return Atom.Of(ref m_actionAtom, () => new TextButton(title: Atom.Value("toggle starter"), onClick: () => {
+                return Atom.Of(ref m_actionAtom, () => new TextButton(text: Atom.Value("toggle starter"), onTap: () => {
                     // When the pack is active this hides it; otherwise it renews the pack.
                     if (m_starterpack.isCurrentActive) {
                         m_starterpack.Hide();
@@ -135,7 +135,7 @@ namespace Assets.game.scenes.store {
 
         public ITextButton action {
             get {
-                return Atom.Of(ref m_actionButton, () => new TextButton(title: Atom.Value("skip bonus"), onClick: () => {
+                return Atom.Of(ref m_actionButton, () => new TextButton(text: Atom.Value("skip bonus"), onTap: () => {
                     m_bonus.SkipTimer();
                 }));
             }
@@ -153,7 +153,7 @@ namespace Assets.game.scenes.store {
         public ICollectionViewModel grid {
             get {
                 // The item list is built once per grid atom and then reused.
-                return Atom.Of(ref m_gridMem, () => new CollectionViewModel(itemsRequest: () => {
+                return Atom.Of(ref m_gridMem, () => new CollectionViewModel(items: () => {
                     var items = Enumerable.Empty<IHasKey>();
 
                     // The three fixed items come first, then one store item per repository entry

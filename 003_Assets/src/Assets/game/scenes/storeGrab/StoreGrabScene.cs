@@ -39,12 +39,12 @@ namespace Assets.game.scenes.storeGrab
             var key = overlay ? Defines.UI.StoreGrab : Defines.UI.QuestGrab;
             var titleAtom = Atom.Value(title);
             CreateView(key, new StoreGrabModel( 
-                    pull: Atom.Func(() => 
+                    currencyAmount: Atom.Func(() => 
                           {
                               return "AWARD_AMOUNT".Localize("num",m_def.amount);
                           }), 
-                    type: Atom.Value(AwardUtils.GetAwardTypeKey(m_def.type)),
-                    icon: Atom.Func(() => 
+                    currencyIcon: Atom.Value(AwardUtils.GetAwardTypeKey(m_def.type)),
+                    itemIcon: Atom.Func(() => 
                           {
                               switch (m_def.type)
                               {
@@ -60,7 +60,7 @@ namespace Assets.game.scenes.storeGrab
                               return null;
                           }), 
                     title: titleAtom, 
-                    selectState: Atom.Func(() => 
+                    selectType: Atom.Func(() => 
                                  {
                                      var selected = false;
                                      switch (m_def.type)
@@ -81,10 +81,10 @@ namespace Assets.game.scenes.storeGrab
                                              // comparison below.
                                              return SelectType.Unselectable;
                                      }
-                                     return selected ? SelectType.Selected : SelectType.Selectable;
+                                     return selected ? SelectType.Selected : SelectType.CanSelect;
                                  }),
-                    buttonAction: () => { Grab();},
-                    selectAction: ()=>{
+                    onGrab: () => { Grab();},
+                    onSelect: ()=>{
                                      switch (m_def.type)
                                      {
                                          case AwardType.Knife:

@@ -1,6 +1,4 @@
-using Assets.code.view;
 using DraneTro.Arch;
-using DraneTro.Arch.Command;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using DraneTro.Tweens;

@@ -1,12 +1,8 @@
 using System;
-using Assets.code.view;
-using Assets.scripts.observableProperty;
 using DraneTro;
 using DraneTro.Arch;
-using DraneTro.Arch.Command;
 using DraneTro.Arch.View;
 using DraneTro.Async;
-using MEC;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

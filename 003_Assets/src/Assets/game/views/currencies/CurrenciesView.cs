@@ -1,8 +1,5 @@
 using System;
-using Assets.code.view;
-using Assets.code.view.widgets;
 using DraneTro.Arch;
-using DraneTro.Arch.Command;
 using DraneTro.Arch.View;
 using DraneTro.Tweens;
 using TMPro;

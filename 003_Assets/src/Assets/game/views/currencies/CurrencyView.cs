@@ -1,11 +1,6 @@
-using Assets.code.view;
-using Assets.engine2;
-using Assets.scripts.application.flow;
 using DraneTro;
 using DraneTro.Arch;
-using DraneTro.Arch.Command;
 using DraneTro.Arch.View;
-using DraneTro.Arch.View.Command;
 using DraneTro.Tweens;
 using TMPro;
 using UnityEngine;

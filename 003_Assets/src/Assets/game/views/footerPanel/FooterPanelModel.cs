@@ -1,5 +1,4 @@
 using DraneTro;
-using DraneTro.Arch.Command;
 using DraneTro.Async;
 using UnityEngine;
 

@@ -1,7 +1,4 @@
 using System.Collections;
-using Assets.code.view;
-using DraneTro.Arch.Command;
-using MEC;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

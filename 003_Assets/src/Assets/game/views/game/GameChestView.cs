@@ -1,8 +1,6 @@
 using System;
-using Assets.code.view;
 using DraneTro;
 using DraneTro.Arch;
-using DraneTro.Arch.Command;
 using DraneTro.Arch.View;
 using DraneTro.Async;
 using TMPro;

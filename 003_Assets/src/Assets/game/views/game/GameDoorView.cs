@@ -1,4 +1,3 @@
-using Assets.code.view;
 using DraneTro.Arch;
 using DraneTro.Async;
 using UnityEngine;

@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DraneTro.Localization;
-using DraneTro.Events;
 using System;
 using Assets.game.views.currencies;
 

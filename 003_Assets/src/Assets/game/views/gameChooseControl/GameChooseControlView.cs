@@ -5,10 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using DraneTro.Localization;
 using DraneTro.Async;
-using DraneTro.Events;
 using DraneTro.Tweens;
 using Assets.game.views.collection;
-using DG.Tweening;
 
 namespace Assets.game.views.gameChooseControl
 {

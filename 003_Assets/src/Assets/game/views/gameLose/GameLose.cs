@@ -1,3 +1,4 @@
+using DraneTro;
 using DraneTro.Async;
 using DraneTro.Arch.View;
 using System;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.game.views.collection;
 using TMPro;
-using DG.Tweening;
 
 namespace Assets.game.views.gameResult
 {

@@ -4,7 +4,6 @@ using DraneTro.Async;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = DraneTro.Debug;
 
 namespace Assets.game.views.loader {
 	/// <summary>

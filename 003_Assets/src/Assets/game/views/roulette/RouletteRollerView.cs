@@ -18,8 +18,9 @@ namespace Assets.game.views.roulette
 		public RectTransform m_itemsContainer = null!;
 		public RouletteRollerItemView m_itemPrefab = null!;
 		public RectTransform m_rollerCenter = null!;
-		public AnimationCurve m_rollCurve = null!;
-		public AnimationCurve m_rollBackCurve = null!;
+		// The prefab's keys replace these defaults; a prefab without keys still gets curves that reach 1.
+		public AnimationCurve m_rollCurve = new AnimationCurve(new Keyframe { time = 0f, value = 0f }, new Keyframe { time = 1f, value = 1f });
+		public AnimationCurve m_rollBackCurve = new AnimationCurve(new Keyframe { time = 0f, value = 0f }, new Keyframe { time = 1f, value = 1f });
 		[Range(0f, 1f)] public float m_rollStopOffsetMin;
 		[Range(0f, 1f)] public float m_rollStopOffsetMax;
 		public GameObject m_lights = null!;

@@ -83,9 +83,13 @@ namespace Assets.game.views.sets
 		protected override void Render()
 		{
 			base.Render();
+			// A view is parented when made, so each render moves every view to the slot of its index.
+			var slots = new[] { firstItemParent, secondItemParent, thirdItemParent, rewardParent };
+			var index = 0;
 			itemViews.Render(model.items.value, (view, _) =>
 			{
 				var viewRect = view.rectTransform;
+				viewRect.SetParent(slots[index++ % slots.Length], false);
 				// Anchors each item at the top-left of its slot.
 				viewRect.anchorMin = viewRect.anchorMax = new Vector2Int(0, 1);
 			});

@@ -60,7 +60,9 @@ namespace Assets.game.views.weekBonus
             // When grab is unavailable the grab root is hidden and the button disabled.
             bool canGrab = model.canGrab.value;
             m_grabRoot.SetActive(canGrab);
+            m_lockedRoot.SetActive(!canGrab);
             m_grabButton.interactable = canGrab;
+            m_timeLeft.text = model.timeLeft.value;
 
             var items = model.items.value;
 

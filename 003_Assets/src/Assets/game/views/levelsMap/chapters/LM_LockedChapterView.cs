@@ -1,7 +1,5 @@
 using DraneTro.Arch.View;
 using DraneTro.Async;
-using DraneTro.Facebook;
-using DraneTro.Facebook.Model;
 using DraneTro.Localization;
 using TMPro;
 using UnityEngine;

@@ -3,7 +3,7 @@ using DraneTro.Arch.View;
 using UnityEngine;
 
 namespace Assets.game.views.levelsMap.chapters {
-	public interface ILMRevealedChapter : IViewModel {
+	public interface ILMRevealedChapter : IViewModel, IHasKey {
 		ILMChapterHeader header { get; }
 		
 		ICollectionViewModel levels { get; }

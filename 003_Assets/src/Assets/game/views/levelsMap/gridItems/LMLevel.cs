@@ -7,7 +7,7 @@ namespace Assets.game.views.levelsMap.gridItems {
 	/// <summary>
 	/// Data for one level cell; num and time arrive as ready-made strings.
 	/// </summary>
-	public interface ILMLevel : IViewModel {
+	public interface ILMLevel : IViewModel, IHasKey {
 		IAtom<string> num { get; }
 
 		IAtom<string> time { get; }
@@ -17,6 +17,8 @@ namespace Assets.game.views.levelsMap.gridItems {
 		IAtom<int> stars { get; }
 
 		Action onClick { get; }
+
+		void OnClick();
 	}
 
 	/// <summary>

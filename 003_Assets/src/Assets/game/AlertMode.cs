@@ -1,0 +1,7 @@
+namespace Assets.game
+{
+    public enum AlertMode
+    {
+        Default
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.game
+{
+    public class AppSettings : ScriptableObject
+    {
+        public string storeUrl;
+    }
+}

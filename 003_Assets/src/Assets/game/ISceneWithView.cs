@@ -1,0 +1,10 @@
+using DraneTro.Arch.View;
+using DraneTro.Unity;
+
+namespace Assets.game
+{
+    public interface ISceneWithView : IAppScene
+    {
+        IView view { get; }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Assets.game.commands
+{
+    public class NoEnoughtTicketException : Exception
+    {
+    }
+}

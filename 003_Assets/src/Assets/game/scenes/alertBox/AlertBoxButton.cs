@@ -1,0 +1,9 @@
+namespace Assets.game.scenes.alertBox
+{
+    public enum AlertBoxButton
+    {
+        Positive,
+        Negative,
+        Close
+    }
+}

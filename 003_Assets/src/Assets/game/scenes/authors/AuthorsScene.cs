@@ -1,0 +1,12 @@
+using Assets.game.views.authors;
+
+namespace Assets.game.scenes.authors
+{
+    internal class AuthorsScene : SingleViewScene<AuthorsView, IAuthorsViewModel>
+    {
+        public AuthorsScene()
+        {
+            CreateView(Defines.UI.Authors, new AuthorsViewModel());
+        }
+    }
+}

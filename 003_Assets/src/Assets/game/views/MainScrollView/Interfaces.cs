@@ -1,0 +1,4 @@
+namespace Assets.game.views.MainScrollView {
+	public interface IMainScrollModel {
+	}
+}

@@ -1,0 +1,6 @@
+namespace Assets.game.views.authors
+{
+	public interface IAuthorsViewModel
+	{
+	}
+}

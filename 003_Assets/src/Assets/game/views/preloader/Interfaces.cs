@@ -1,0 +1,7 @@
+using DraneTro.Async;
+
+namespace Assets.game.views.preloader {
+	public interface IPreloaderViewModel {
+		IAtom<int> progress { get; }
+	}
+}

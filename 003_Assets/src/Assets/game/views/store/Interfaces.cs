@@ -1,0 +1,9 @@
+using DraneTro.Arch.View;
+
+namespace Assets.game.views.store
+{
+    public interface IStoreModel
+    {
+        ICollectionViewModel grid { get; }
+    }
+}

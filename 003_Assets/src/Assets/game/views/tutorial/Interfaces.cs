@@ -1,0 +1,7 @@
+namespace Assets.game.views.tutorial
+{
+    public interface ITutorialViewModel
+    {
+        void OnNextClick();
+    }
+}
