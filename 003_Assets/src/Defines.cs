@@ -36,11 +36,13 @@ public static class Defines
         public const string CollectionCurrency = "prefabs/ui/CollectionCurrency";
         public const string CollectionItem = "prefabs/ui/CollectionItem";
         public const string CollectionReward = "prefabs/ui/CollectionReward";
+        public const string Footer = "prefabs/ui/Footer";
         public const string Game = "prefabs/ui/Game";
         public const string GameChooseControl = "prefabs/ui/GameChooseControl";
         public const string GameLose = "prefabs/ui/GameLose";
         public const string GamePause = "prefabs/ui/GamePause";
         public const string GameResult = "prefabs/ui/GameResult";
+        public const string Header = "prefabs/ui/Header";
         public const string LevelInfo = "prefabs/ui/LevelInfo";
         public const string LevelsMap = "prefabs/ui/LevelsMap";
         public const string LevelsMap_ComingSoonChapter = "prefabs/ui/LevelsMap_ComingSoonChapter";
@@ -50,6 +52,7 @@ public static class Defines
         public const string Loader = "prefabs/ui/Loader";
         public const string MainMenu = "prefabs/ui/MainMenu";
         public const string MainScrollView = "prefabs/ui/MainScrollView";
+        public const string Preloader = "prefabs/ui/Preloader";
         public const string PvpChooseMode = "prefabs/ui/PvpChooseMode";
         public const string PvpGame = "prefabs/ui/PvpGame";
         public const string PvpGameResult = "prefabs/ui/PvpGameResult";

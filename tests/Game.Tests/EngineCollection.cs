@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,5 +9,17 @@ namespace Game.Tests
     [CollectionDefinition("engine")]
     public class EngineCollection
     {
+    }
+
+    // Each engine test starts from a fresh scene: every root object a test or a started game left
+    // behind, kept across scene loads or not, is destroyed.
+    [Collection("engine")]
+    public abstract class EngineTest
+    {
+        protected EngineTest()
+        {
+            foreach (var transform in Object.FindObjectsOfType<Transform>())
+                if (transform != null && transform.parent == null) Object.Destroy(transform.gameObject);
+        }
     }
 }

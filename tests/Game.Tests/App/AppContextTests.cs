@@ -1,20 +1,16 @@
 using System;
 using Assets.game;
 using Assets.game.app;
-using Assets.game.logic.adsStore;
+using Assets.game.logic.account;
 using Assets.game.logic.weekBonus;
-using Assets.game.model.weekBonus;
 using Assets.game.scenes.commands;
-using DraneTro.Ads.AdMob;
 using DraneTro.Unity;
-using Game.Tests.Logic;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.App
 {
-    [Collection("engine")]
-    public class AppContextTests
+    public class AppContextTests : EngineTest
     {
         private class Unknown : ICommand<int> {}
         private class UnknownPlain : ICommand {}
@@ -22,18 +18,13 @@ namespace Game.Tests.App
         [Fact]
         public void ContextRoutesCommandsToTheirHandlersAndReportsMissingOnes()
         {
-            var storage = Services.Storage();
-            var account = Services.Account(storage);
-            AdMobAdsService service;
-            Services.NewAds(out service);
-            Locator.Register(new AdsStore());
-            var weekBonus = new WeekBonus(WeekBonusDef.FromJson(Services.config.GetRawNode(Defines.Config.WeekBonus)));
-            Locator.Register(weekBonus);
+            PlayerPrefs.DeleteAll();
             new GameObject("loop").AddComponent<GameLoop>();
-            var context = (Assets.game.app.AppContext)Locator.Resolve<IAppContext>();
-            context.RegisterCommandHandlers();
+            var context = Locator.Resolve<IAppContext>();
+            var account = Locator.Resolve<IAccount>();
+            var weekBonus = Locator.Resolve<WeekBonus>();
 
-            weekBonus.ActivateNextBonus();
+            if (weekBonus.currentDay.value == 0) weekBonus.ActivateNextBonus();
             var gold = account.gold.value;
             context.ExecuteCommand(new GrabWeekBonusCommand());
             Assert.Equal(gold + weekBonus.GetAwardByDay(1).amount, account.gold.value);

@@ -6,8 +6,7 @@ using Xunit;
 
 namespace Game.Tests.Framework
 {
-    [Collection("engine")]
-    public class FutureTests
+    public class FutureTests : EngineTest
     {
         [Fact]
         public void ThenRunsInOrderOnceTheCompleterCompletes()

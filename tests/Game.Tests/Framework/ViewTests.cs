@@ -41,8 +41,7 @@ namespace Game.Tests.Framework
         }
     }
 
-    [Collection("engine")]
-    public class ViewTests
+    public class ViewTests : EngineTest
     {
         private static T Create<T>(string prefab) where T : Component
         {

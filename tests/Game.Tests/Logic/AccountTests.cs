@@ -11,8 +11,7 @@ using Xunit;
 
 namespace Game.Tests.Logic
 {
-    [Collection("engine")]
-    public class AccountTests
+    public class AccountTests : EngineTest
     {
         [Fact]
         public void AccountSpendsAndEarnsAndANewAccountOverTheSameStorageSeesIt()

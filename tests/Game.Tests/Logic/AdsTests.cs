@@ -6,8 +6,7 @@ using Xunit;
 
 namespace Game.Tests.Logic
 {
-    [Collection("engine")]
-    public class AdsTests
+    public class AdsTests : EngineTest
     {
         [Fact]
         public void GatesDecideWhichPlacementsAreReady()

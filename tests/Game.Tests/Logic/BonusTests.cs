@@ -13,8 +13,7 @@ using Xunit;
 
 namespace Game.Tests.Logic
 {
-    [Collection("engine")]
-    public class BonusTests
+    public class BonusTests : EngineTest
     {
         [Fact]
         public void WeekBonusOpensADayAtATimeAndRestartsAfterAMissedWindow()

@@ -13,8 +13,7 @@ using Xunit;
 
 namespace Game.Tests.Logic
 {
-    [Collection("engine")]
-    public class ChestTests
+    public class ChestTests : EngineTest
     {
         [Fact]
         public void ChestsGiveTheirForcedFirstDropsThenOnlyItemsThePlayerLacks()

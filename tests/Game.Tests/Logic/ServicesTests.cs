@@ -13,8 +13,7 @@ using Xunit;
 
 namespace Game.Tests.Logic
 {
-    [Collection("engine")]
-    public class ServicesTests
+    public class ServicesTests : EngineTest
     {
         [Fact]
         public void MultiAnalyticsSendsEachEventToEveryBackendInOrder()

@@ -1,0 +1,132 @@
+// The start: does Unity's part in text. It runs GameLoop on the engine stand-in, prints the active views
+// after each command and reads the touches and keys from standard input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using Assets.game.app;
+using DraneTro.Arch.View;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Program
+    {
+        private const float FrameTime = 1f / 30f;
+        private const string Usage = "commands: click N, type N TEXT, back, wait SECONDS, quit";
+
+        // The buttons and input fields of the last screen, by number.
+        private static readonly List<Selectable> m_numbered = new List<Selectable>();
+
+        public static void Main()
+        {
+            var quit = false;
+            Application.quitting += () => quit = true;
+            new GameObject("GameLoop").AddComponent<GameLoop>();
+            Frames.Step(FrameTime);
+            Print();
+            Console.WriteLine(Usage);
+            string line;
+            while (!quit && (line = Console.ReadLine()) != null)
+            {
+                var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0) continue;
+                if (words[0] == "quit") break;
+                if (!Run(words)) Console.WriteLine(Usage);
+                else if (!quit) Print();
+            }
+        }
+
+        private static bool Run(string[] words)
+        {
+            var target = words.Length > 1 ? Numbered(words[1]) : null;
+            float seconds;
+            if (words[0] == "click" && words.Length == 2 && target is Button)
+            {
+                // As Unity's event system: every click handler on the object.
+                var data = new PointerEventData { position = target.transform.position, pressPosition = target.transform.position };
+                foreach (var handler in target.GetComponents<IPointerClickHandler>()) Safely(() => handler.OnPointerClick(data));
+                Frames.Step(FrameTime);
+            }
+            else if (words[0] == "type" && target is TMP_InputField)
+            {
+                Safely(() => ((TMP_InputField)target).text = words.Length > 2 ? words[2] : "");
+                Frames.Step(FrameTime);
+            }
+            else if (words[0] == "back" && words.Length == 1)
+            {
+                Input.PressKey(KeyCode.Escape);
+                Input.ReleaseKey(KeyCode.Escape);
+                Frames.Step(FrameTime);
+            }
+            else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0f)
+            {
+                for (var i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0; i--) Frames.Step(FrameTime);
+            }
+            else return false;
+            return true;
+        }
+
+        // An exception in an input event is logged and the program goes on, as in Unity.
+        private static void Safely(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
+        private static Selectable Numbered(string word)
+        {
+            int number;
+            return int.TryParse(word, out number) && number >= 1 && number <= m_numbered.Count ? m_numbered[number - 1] : null;
+        }
+
+        /// <summary>
+        /// Lists the active views in scene order, each indented under the views it sits in, with their
+        /// non-empty texts, toggles, and numbered input fields and buttons.
+        /// </summary>
+        private static void Print()
+        {
+            m_numbered.Clear();
+            Console.WriteLine("---- screen ----");
+            foreach (var behaviour in UnityEngine.Object.FindObjectsOfType<Behaviour>())
+            {
+                if (!behaviour.isActiveAndEnabled) continue;
+                var indent = new string(' ', 2 * Depth(behaviour.transform));
+                var name = behaviour.gameObject.name;
+                if (behaviour is IView)
+                    Console.WriteLine(indent.Substring(2) + behaviour.GetType().Name + ":");
+                else if (behaviour is Button || behaviour is TMP_InputField)
+                {
+                    m_numbered.Add((Selectable)behaviour);
+                    var field = behaviour as TMP_InputField;
+                    var off = ((Selectable)behaviour).IsInteractable() ? "" : " (disabled)";
+                    Console.WriteLine(indent + "[" + m_numbered.Count + "] " + name + (field != null ? " \"" + field.text + "\"" : "") + off);
+                }
+                else if (behaviour is Toggle)
+                    Console.WriteLine(indent + name + (((Toggle)behaviour).isOn ? " [x]" : " [ ]"));
+                else
+                {
+                    var text = behaviour is TMP_Text ? ((TMP_Text)behaviour).text : behaviour is Text ? ((Text)behaviour).text : null;
+                    if (!string.IsNullOrEmpty(text)) Console.WriteLine(indent + name + ": " + text.Replace("\n", " / "));
+                }
+            }
+        }
+
+        // The views the object sits in, its own included.
+        private static int Depth(Transform transform)
+        {
+            var depth = 0;
+            for (; transform != null; transform = transform.parent)
+                if (transform.GetComponent<IView>() != null) depth++;
+            return depth;
+        }
+    }
+}
