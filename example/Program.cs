@@ -24,7 +24,10 @@ namespace Example
         {
             var quit = false;
             Application.quitting += () => quit = true;
-            new GameObject("GameLoop").AddComponent<GameLoop>();
+            // Unity keeps the boot object across scene loads.
+            var loop = new GameObject("GameLoop");
+            UnityEngine.Object.DontDestroyOnLoad(loop);
+            loop.AddComponent<GameLoop>();
             Frames.Step(FrameTime);
             Print();
             Console.WriteLine(Usage);

@@ -14,6 +14,7 @@ namespace UnityEngine.UI.Extensions
 
         [SerializeField] private SelectionPageChangedEvent m_OnSelectionPageChangedEvent = new SelectionPageChangedEvent();
         private int m_currentPage;
+        private bool m_pageChanged;
 
         public SelectionPageChangedEvent OnSelectionPageChangedEvent { get { return m_OnSelectionPageChangedEvent; } }
         public int CurrentPage { get { return m_currentPage; } }
@@ -29,13 +30,21 @@ namespace UnityEngine.UI.Extensions
         }
 
         /// <summary>
-        /// An index with no page is ignored; otherwise the page becomes current at once and the event is raised.
+        /// An index with no page is ignored; otherwise the page becomes current at once, and the event is raised
+        /// on the next frame, when the scroll has come to rest.
         /// </summary>
         public void GoToScreen(int screenIndex, bool pagination = false)
         {
             if (screenIndex < 0 || screenIndex >= transform.childCount) return;
             m_currentPage = screenIndex;
-            m_OnSelectionPageChangedEvent.Invoke(screenIndex);
+            m_pageChanged = true;
+        }
+
+        private void Update()
+        {
+            if (!m_pageChanged) return;
+            m_pageChanged = false;
+            m_OnSelectionPageChangedEvent.Invoke(m_currentPage);
         }
     }
 }

@@ -86,17 +86,17 @@ namespace Assets.game.scenes.dailyBonus
 
         private IWeekBonusItemViewModel CreateKnifeItemViewModel(AwardDef awardDef, int day)
         {
-            return new WeekBonusKnifeItemViewModel(awardDef.ToString(), awardDef, day, m_weekBonus.currentDay);
+            return new WeekBonusKnifeItemViewModel(awardDef + "@" + day, awardDef, day, m_weekBonus.currentDay);
         }
 
         private IWeekBonusItemViewModel CreateCharacterItemViewModel(AwardDef awardDef, int day)
         {
-            return new WeekBonusCharacterItemViewModel(awardDef.ToString(), awardDef, day, m_weekBonus.currentDay);
+            return new WeekBonusCharacterItemViewModel(awardDef + "@" + day, awardDef, day, m_weekBonus.currentDay);
         }
 
         private IWeekBonusItemViewModel CreateCurrencyItemViewModel(AwardDef awardDef, int day)
         {
-            return new WeekBonusCurrencyItemViewModel(awardDef.ToString(), awardDef, day, m_weekBonus.currentDay);
+            return new WeekBonusCurrencyItemViewModel(awardDef + "@" + day, awardDef, day, m_weekBonus.currentDay);
         }
     }
 

@@ -96,8 +96,7 @@ internal class MainScrollScene : SingleViewScene<MainScrollView, IMainScrollMode
 
     int index = (int)screenType;
 
-    // The upper bound accepts an index equal to the page count, which has no page.
-    if (index >= 0 && index <= m_scenes.Length && view.ScrollSnap.CurrentPage != index) {
+    if (index >= 0 && index < m_scenes.Length && view.ScrollSnap.CurrentPage != index) {
       view.ScrollSnap.GoToScreen(index, false);
     }
   }
@@ -105,8 +104,7 @@ internal class MainScrollScene : SingleViewScene<MainScrollView, IMainScrollMode
   private void OnSelectionPageChanged(int index) {
     if (sceneState != SceneState.Presented) return;
 
-    // An index equal to m_scenes.Length passes this check and then fails on the array read.
-    if (index >= 0 && index <= m_scenes.Length) {
+    if (index >= 0 && index < m_scenes.Length) {
       if (m_activeScene != m_scenes[index]) {
         // The outgoing page loses focus before the new one gains it, so at most one page is
         // focused.
