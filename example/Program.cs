@@ -9,6 +9,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 
 namespace Example
 {
@@ -101,7 +102,7 @@ namespace Example
             Console.WriteLine("---- screen ----");
             foreach (var behaviour in UnityEngine.Object.FindObjectsOfType<Behaviour>())
             {
-                if (!behaviour.isActiveAndEnabled) continue;
+                if (!behaviour.isActiveAndEnabled || OffScreen(behaviour.transform)) continue;
                 var indent = new string(' ', 2 * Depth(behaviour.transform));
                 var name = behaviour.gameObject.name;
                 if (behaviour is IView)
@@ -121,6 +122,17 @@ namespace Example
                     if (!string.IsNullOrEmpty(text)) Console.WriteLine(indent + name + ": " + text.Replace("\n", " / "));
                 }
             }
+        }
+
+        // A scroll snap shows only its current page: an object on another page is off the screen.
+        private static bool OffScreen(Transform transform)
+        {
+            for (; transform.parent != null; transform = transform.parent)
+            {
+                var snap = transform.parent.GetComponent<HorizontalScrollSnap>();
+                if (snap != null && snap.transform.GetChild(snap.CurrentPage) != transform) return true;
+            }
+            return false;
         }
 
         // The views the object sits in, its own included.

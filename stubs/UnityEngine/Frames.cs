@@ -26,7 +26,9 @@ namespace UnityEngine
             var current = behaviours.ToArray();
             foreach (var behaviour in current) Start(behaviour);
             Run(current, "FixedUpdate");
+            Physics.Step();
             Run(current, "Update");
+            ParticleSystem.Step(Time.deltaTime);
             foreach (var coroutine in coroutines.ToArray())
                 if (coroutine.ready) coroutine.Resume();
             Run(current, "LateUpdate");

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem: emitted particles are kept at the emitter and never move or age on their own.
+// Stand-in for UnityEngine.ParticleSystem: emitted particles start at the emitter, then move by their velocity and age each frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -44,6 +44,23 @@ namespace UnityEngine
         {
             for (var i = 0; i < count && m_particles.Count < m_MaxParticles; i++)
                 m_particles.Add(new Particle { position = transform.position, remainingLifetime = m_startLifetime });
+        }
+
+        /// <summary>
+        /// Run by each frame after Update: the live particles move by their velocity and age; the
+        /// ones out of lifetime die.
+        /// </summary>
+        internal static void Step(float deltaTime)
+        {
+            foreach (var system in FindObjectsOfType<ParticleSystem>())
+                for (var i = system.m_particles.Count - 1; i >= 0; i--)
+                {
+                    var p = system.m_particles[i];
+                    p.position += p.velocity * deltaTime;
+                    p.remainingLifetime -= deltaTime;
+                    if (p.remainingLifetime > 0f) system.m_particles[i] = p;
+                    else system.m_particles.RemoveAt(i);
+                }
         }
 
         public int GetParticles(Particle[] particles)

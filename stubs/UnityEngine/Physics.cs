@@ -1,5 +1,7 @@
-// Stand-in for Unity's physics: bodies and colliders keep their values, nothing is simulated; a ray is tested against collider bounds.
+// Stand-in for Unity's physics: bodies and colliders keep their values, nothing is simulated; a ray is tested against collider bounds, and a trigger overlapping a collider gets the trigger messages.
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -35,6 +37,66 @@ namespace UnityEngine
             near = Math.Max(near, Math.Min(t1, t2));
             far = Math.Min(far, Math.Max(t1, t2));
             return near <= far;
+        }
+
+        private static HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
+
+        /// <summary>
+        /// Run by each frame after FixedUpdate: a pair of enabled colliders whose boxes overlap, one
+        /// of them a trigger and one on a Rigidbody, gets OnTriggerEnter on both sides when they meet and OnTriggerExit when
+        /// they part.
+        /// </summary>
+        internal static void Step()
+        {
+            var colliders = Object.FindObjectsOfType<Collider>();
+            var touching = new HashSet<(Collider, Collider)>();
+            for (var i = 0; i < colliders.Length; i++)
+                for (var j = i + 1; j < colliders.Length; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if (!a.enabled || !b.enabled || !(a.isTrigger || b.isTrigger) || !(HasBody(a) || HasBody(b))) continue;
+                    Bounds p = a.bounds, q = b.bounds;
+                    if (p.min.x <= q.max.x && q.min.x <= p.max.x && p.min.y <= q.max.y && q.min.y <= p.max.y && p.min.z <= q.max.z && q.min.z <= p.max.z)
+                        touching.Add((a, b));
+                }
+            foreach (var pair in touching)
+                if (!s_touching.Contains(pair)) Send(pair, "OnTriggerEnter");
+            foreach (var pair in s_touching)
+                if (!touching.Contains(pair) && pair.Item1 != null && pair.Item2 != null) Send(pair, "OnTriggerExit");
+            s_touching = touching;
+        }
+
+        private static bool HasBody(Collider collider)
+        {
+            for (var t = collider.transform; t != null; t = t.parent)
+                if (t.GetComponent<Rigidbody>() != null) return true;
+            return false;
+        }
+
+        private static void Send((Collider, Collider) pair, string message)
+        {
+            Send(pair.Item1, pair.Item2, message);
+            Send(pair.Item2, pair.Item1, message);
+        }
+
+        private static void Send(Collider self, Collider other, string message)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var behaviour in self.GetComponents<MonoBehaviour>())
+                for (var type = behaviour.GetType(); type != null; type = type.BaseType)
+                {
+                    var method = type.GetMethod(message, flags, null, new[] { typeof(Collider) }, null);
+                    if (method == null) continue;
+                    try
+                    {
+                        method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, new object[] { other }, null);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+                    break;
+                }
         }
 
         // No collisions are simulated, so there is nothing to ignore.
@@ -110,6 +172,7 @@ namespace UnityEngine
         [SerializeField] private bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool isTrigger;
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
 }

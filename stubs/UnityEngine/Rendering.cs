@@ -40,9 +40,11 @@ namespace UnityEngine
     {
     }
 
-    // Nothing is drawn, so the values set on a material go nowhere.
+    // Nothing is drawn: the values set on a material are only kept.
     public class Material : Object
     {
+        private readonly System.Collections.Generic.Dictionary<string, object> m_values = new System.Collections.Generic.Dictionary<string, object>();
+
         private Material()
         {
         }
@@ -51,9 +53,12 @@ namespace UnityEngine
         {
         }
 
-        public void SetFloat(string name, float value) { }
-        public void SetTexture(string name, Texture value) { }
-        public void SetTextureOffset(string name, Vector2 value) { }
+        public void SetFloat(string name, float value) { m_values[name] = value; }
+        public float GetFloat(string name) { object value; return m_values.TryGetValue(name, out value) ? (float)value : 0f; }
+        public void SetTexture(string name, Texture value) { m_values[name] = value; }
+        public Texture GetTexture(string name) { object value; return m_values.TryGetValue(name, out value) ? (Texture)value : null; }
+        public void SetTextureOffset(string name, Vector2 value) { m_values[name + "_ST"] = value; }
+        public Vector2 GetTextureOffset(string name) { object value; return m_values.TryGetValue(name + "_ST", out value) ? (Vector2)value : Vector2.zero; }
     }
 
     public class Renderer : Component

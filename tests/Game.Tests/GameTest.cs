@@ -18,6 +18,9 @@ namespace Game.Tests
         {
             PlayerPrefs.DeleteAll();
             Localization.SetLocale("en");
+            // The views an earlier game parked in UIViews' pool died with its scene; a new process would have none.
+            foreach (var name in new[] { "m_pathes", "m_gameObjects" })
+                ((System.Collections.IDictionary)typeof(Assets.game.scenes.UIViews).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
 
         protected static void StartGame(float seconds = 1)

@@ -17,9 +17,17 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
+    public enum LoadSceneMode
+    {
+        Single
+    }
+
     public static class SceneManager
     {
         private static Scene m_active = new Scene { name = "" };
+
+        // Raised once the loaded scene is active: what its level would hold is built here.
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene()
         {
@@ -55,6 +63,7 @@ namespace UnityEngine.SceneManagement
                 foreach (var root in new List<GameObject>(Frames.roots))
                     if (!root.m_dontDestroyOnLoad) Destroy(root);
                 m_active = new Scene { name = m_sceneName };
+                if (sceneLoaded != null) sceneLoaded(m_active, LoadSceneMode.Single);
                 m_operation.progress = 1f;
                 m_operation.isDone = true;
                 Destroy(gameObject);

@@ -69,10 +69,10 @@ namespace DraneTro.Arch.View
         {
             if (!m_hasModel) return;
             WillModelReset();
-            // Children are reset before this view unlinks, because the list is only rebuilt by the
-            // next render.
-            foreach (var child in m_childrens) child.ResetModel();
+            // This view unlinks before its children are reset: its render reads their models, so a
+            // child's reset would render it again and give that child its model back.
             UnlinkInternal();
+            foreach (var child in m_childrens) child.ResetModel();
             ChangeModelInternal(false, GetDefaultModel());
         }
         

@@ -196,11 +196,11 @@ namespace Assets.game.scenes.collection
                     // even if it fails.
                     if (def.reward.type == AwardType.Box||def.reward.type == AwardType.Character||def.reward.type == AwardType.Knife)
                     {
-                        openGrabFarFuture.Then(openGrabFromAccountAction).Then(openGrabFuture);
+                        openGrabFarFuture = openGrabFarFuture.Then(openGrabFromAccountAction).Then(openGrabFuture);
                     }
                     else
                     {
-                        openGrabFarFuture.Then(openGrabFuture).WhenComplete(openGrabFromAccountAction);
+                        openGrabFarFuture = openGrabFarFuture.Then(openGrabFuture).WhenComplete(openGrabFromAccountAction);
                     }
                     // The set is marked grabbed and analytics is sent only after the chain above,
                     // so the panel flips to the unlocked reward last.

@@ -24,6 +24,7 @@ public class PvpBlock : MonoBehaviour {
   }
 
   public void Open() {
+    gameObject.SetActive(false);
   }
 
   public void Close() {

@@ -77,9 +77,8 @@ namespace Assets.game.scenes.pvpGameResult
                 {
                     var items = m_bundle.awards.Select<AwardDef, IHasKey>(award =>
                     {
-                        // Empty awards are shown as gold currency, because gold awards are
-                        // presented with the gold type here.
-                        if (award.type == AwardType.Ticket || award.type == AwardType.Empty)
+                        // Gold and ticket awards are shown as currencies.
+                        if (award.type == AwardType.Ticket || award.type == AwardType.Gold)
                         {
                             return new CollectionCurrencyViewModel(award.type.ToString())
                             {

@@ -174,10 +174,9 @@ namespace Assets.game.scenes.settings {
 
         #region VIEWMODEL_LOGIC
         private void Audio_groupMutedChanged(string arg1, bool arg2) {
-            // The handler ignores which group changed and refreshes both mute flags, so the on/off
-            // labels bound to them recompute after any mute change.
-            Atom.ForceUpdate(() => isEffectsMuted);
-            Atom.ForceUpdate(() => isMusicMuted);
+            // The handler ignores which group changed. The mute flags are no atoms, so the view's
+            // model is forced and both on/off labels render again after any mute change.
+            Atom.ForceUpdate(() => view.model);
         }
         #endregion
 
@@ -271,6 +270,7 @@ namespace Assets.game.scenes.settings {
             // Toggles between only "ru" and "en"; any other current locale switches to "ru".
             Localization.SetLocale(Localization.currentLocale == "ru" ? "en" : "ru");
             // Opening settings again rebuilds the screen so its texts use the new locale.
+            router.RouteBack(this);
             router.OpenSettings();
         }
 

@@ -10,6 +10,7 @@ namespace Assets.game.scenes.store {
     using DraneTro.Async;
     using DraneTro.Localization;
     using DraneTro.Unity;
+    using UnityEngine;
 
     [AttachViewResolver(typeof(StorePurchaseModelViewResolver))]
     public class StorePurchaseModel : ViewModel, IStorePurchaseModel {
@@ -57,7 +58,8 @@ namespace Assets.game.scenes.store {
                     if (result == BuyItemCommandResult.Full) {
                         m_analytics.PurchaseTicket(m_def.key);
                     }
-                });
+                })
+                .Catch(Debug.LogException);
         }
         #endregion
 

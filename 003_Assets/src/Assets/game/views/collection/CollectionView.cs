@@ -50,6 +50,11 @@ namespace Assets.game.views.collection
 			m_charactersButton.interactable = !chractersSelected;
 			m_boxesButton.interactable = !boxesSelected;
 
+			// A list keeps its cells when its model is cleared, so only the selected list is shown.
+			m_knivesView.gameObject.SetActive(knivesSelcted);
+			m_charactersView.gameObject.SetActive(chractersSelected);
+			m_boxesView.gameObject.SetActive(boxesSelected);
+
 			// Unselected lists get a null model so only one page is shown; inside the first-render
 			// scope they render as initial rather than as updates.
 			using (ViewContext.FirstRenderScope ()) {

@@ -1,0 +1,38 @@
+using System;
+using Assets.game;
+using Assets.game.logic.account;
+using DraneTro.Unity;
+using UnityEngine;
+
+namespace Game.Tests.Shell
+{
+    // The shell's tests start on Home with the first week bonus closed, and watch for the game's quit.
+    public abstract class ShellTest : GameTest, IDisposable
+    {
+        private bool m_quit;
+        private readonly Action m_onQuit;
+
+        protected ShellTest()
+        {
+            m_onQuit = () => m_quit = true;
+            Application.quitting += m_onQuit;
+        }
+
+        protected bool quit { get { return m_quit; } }
+
+        public void Dispose()
+        {
+            Application.quitting -= m_onQuit;
+        }
+
+        protected static IAppRouter router { get { return Locator.Resolve<IAppRouter>(); } }
+
+        protected static IAccount account { get { return Locator.Resolve<IAccount>(); } }
+
+        protected static void StartAtHome()
+        {
+            StartGame();
+            Back();
+        }
+    }
+}
