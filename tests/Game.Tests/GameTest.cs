@@ -1,9 +1,13 @@
 using System.Linq;
+using Assets.game;
 using Assets.game.app;
+using Assets.game.logic.account;
 using DraneTro.Localization;
+using DraneTro.Unity;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace Game.Tests
@@ -30,6 +34,19 @@ namespace Game.Tests
             loop.AddComponent<GameLoop>();
             Wait(seconds);
         }
+
+        // A launch starts outside the menu scene, whatever an earlier test loaded; the first week bonus is closed.
+        protected static void StartAtHome()
+        {
+            SceneManager.LoadSceneAsync("Boot");
+            Wait(0.2f);
+            StartGame();
+            Back();
+        }
+
+        protected static IAppRouter router { get { return Locator.Resolve<IAppRouter>(); } }
+
+        protected static IAccount account { get { return Locator.Resolve<IAccount>(); } }
 
         protected static void Wait(float seconds)
         {

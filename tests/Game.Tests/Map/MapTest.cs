@@ -6,26 +6,12 @@ using Assets.game.model.levels;
 using Assets.game.views.levelsMap;
 using Assets.game.views.mainMenu;
 using DraneTro.Unity;
-using UnityEngine.SceneManagement;
 
 namespace Game.Tests.Map
 {
     // The map's tests start on Home with the first week bonus closed; a level is finished the way the level scene saves it.
     public abstract class MapTest : GameTest
     {
-        protected static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
-        protected static IAppRouter router { get { return Locator.Resolve<IAppRouter>(); } }
-
-        protected static void StartAtHome()
-        {
-            // A launch starts outside the menu scene, whatever an earlier test loaded.
-            SceneManager.LoadSceneAsync("Boot");
-            Wait(0.2f);
-            StartGame();
-            Back();
-        }
-
         // Home, then Play: the levels map.
         protected static LM_View OpenMap()
         {

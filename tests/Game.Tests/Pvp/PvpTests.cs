@@ -21,8 +21,6 @@ namespace Game.Tests.Pvp
 {
     public class PvpTests : GameTest
     {
-        private static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
         private static void OpenChooseMode()
         {
             StartGame();

@@ -1,7 +1,4 @@
 using System;
-using Assets.game;
-using Assets.game.logic.account;
-using DraneTro.Unity;
 using UnityEngine;
 
 namespace Game.Tests.Shell
@@ -23,16 +20,6 @@ namespace Game.Tests.Shell
         public void Dispose()
         {
             Application.quitting -= m_onQuit;
-        }
-
-        protected static IAppRouter router { get { return Locator.Resolve<IAppRouter>(); } }
-
-        protected static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
-        protected static void StartAtHome()
-        {
-            StartGame();
-            Back();
         }
     }
 }

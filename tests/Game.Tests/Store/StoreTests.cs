@@ -20,8 +20,6 @@ namespace Game.Tests.Store
 {
     public class StoreTests : GameTest
     {
-        private static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
         // Home with the week bonus closed, then the footer's shop button.
         private static void OpenStore()
         {
