@@ -40,8 +40,10 @@ namespace UnityEngine
         // Emission stops; the particles alive stay.
         public void Stop() { m_playing = false; }
 
+        // As in Unity, emitting plays a stopped system so its particles are simulated.
         public void Emit(int count)
         {
+            m_playing = true;
             for (var i = 0; i < count && m_particles.Count < m_MaxParticles; i++)
                 m_particles.Add(new Particle { position = transform.position, remainingLifetime = m_startLifetime });
         }

@@ -24,8 +24,6 @@ namespace Game.Tests.Gameplay
         private GameControl m_game;
         private LevelDef m_level;
 
-        private static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
         // Opens the first level as LevelInfo's Play does.
         private void OpenLevel()
         {
@@ -52,8 +50,11 @@ namespace Game.Tests.Gameplay
             var view = View<GameView>();
             Assert.NotNull(Child(view, "m_joystickView"));
 
-            m_game.AddCoin(5, m_game.Character.transform.position);
+            // Coins picked up in front of the camera fly to the header's gold, which counts them as they land.
+            Assert.Equal("0", Text(view.gold, "m_amount"));
+            m_game.AddCoin(5, m_game.Character.transform.position + Vector3.forward * 10);
             Wait(1);
+            Assert.Equal("5", Text(view.gold, "m_amount"));
 
             // A chest: its panel holds the level; the unlock plays a rewarded ad and its award is shown, then grabbed.
             m_game.OpenChest(7, Chest.Kind.Wooden);

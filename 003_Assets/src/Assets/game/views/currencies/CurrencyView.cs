@@ -18,7 +18,7 @@ namespace Assets.game.views.currencies
     public CanvasGroup m_group;
     public TMP_Text m_amount;
     public Button m_addButton;
-    public ParticleSystem m_particles;
+    public CurrencyAnimator m_particles;
 
     public float m_animScale = 1.1f;
     public float m_animDuration = 0.2f;
@@ -29,6 +29,8 @@ namespace Assets.game.views.currencies
     protected override void Awake()
     {
       base.Awake();
+      m_particles.onParticleDestroyed.AddListener(OnParticleDestroyed);
+      m_particles.onStop.AddListener(OnParticlesStop);
 
       if (m_addButton)
       {
@@ -87,7 +89,7 @@ namespace Assets.game.views.currencies
       // Keep the emitter's own depth so particles stay in its layer.
       pos.z = m_particles.transform.position.z;
       m_particles.transform.position = pos;
-      m_particles.Emit(count);
+      m_particles.system.Emit(count);
     }
 
     private void OnAddClick()
