@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Assets.game.app;
 using DraneTro.Arch.View;
+using DraneTro.Arch.View.Lists;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -16,10 +17,10 @@ namespace Example
     public static class Program
     {
         private const float FrameTime = 1f / 30f;
-        private const string Usage = "commands: click N, type N TEXT, back, wait SECONDS, quit";
+        private const string Usage = "commands: click N, type N TEXT, scroll N DISTANCE, back, wait SECONDS, quit";
 
-        // The buttons and input fields of the last screen, by number.
-        private static readonly List<Selectable> m_numbered = new List<Selectable>();
+        // The buttons, input fields and lists of the last screen, by number.
+        private static readonly List<Behaviour> m_numbered = new List<Behaviour>();
 
         public static void Main()
         {
@@ -41,12 +42,14 @@ namespace Example
                 if (!Run(words)) Console.WriteLine(Usage);
                 else if (!quit) Print();
             }
+            // Closing the app: the game's quitting handlers save its data.
+            if (!quit) Application.Quit();
         }
 
         private static bool Run(string[] words)
         {
             var target = words.Length > 1 ? Numbered(words[1]) : null;
-            float seconds;
+            float number;
             if (words[0] == "click" && words.Length == 2 && target is Button)
             {
                 // As Unity's event system: every click handler on the object.
@@ -59,15 +62,25 @@ namespace Example
                 Safely(() => ((TMP_InputField)target).text = words.Length > 2 ? words[2] : "");
                 Frames.Step(FrameTime);
             }
+            else if (words[0] == "scroll" && target is ScrollListView && words.Length == 3
+                     && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            {
+                // As Unity's ScrollRect: the drag moves the content, forward along the list, and the list hears of it.
+                var list = (ScrollListView)target;
+                var vertical = list.m_direction == ScrollListView.ScrollDirection.Vertical;
+                list.scroll.content.anchoredPosition += vertical ? new Vector2(0f, number) : new Vector2(-number, 0f);
+                list.scroll.onValueChanged.Invoke(new Vector2(list.scroll.horizontalNormalizedPosition, list.scroll.verticalNormalizedPosition));
+                Frames.Step(FrameTime);
+            }
             else if (words[0] == "back" && words.Length == 1)
             {
                 Input.PressKey(KeyCode.Escape);
                 Input.ReleaseKey(KeyCode.Escape);
                 Frames.Step(FrameTime);
             }
-            else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) && seconds >= 0f)
+            else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number) && number >= 0f)
             {
-                for (var i = Math.Max(1, (int)Math.Round(seconds / FrameTime)); i > 0; i--) Frames.Step(FrameTime);
+                for (var i = Math.Max(1, (int)Math.Round(number / FrameTime)); i > 0; i--) Frames.Step(FrameTime);
             }
             else return false;
             return true;
@@ -86,7 +99,7 @@ namespace Example
             }
         }
 
-        private static Selectable Numbered(string word)
+        private static Behaviour Numbered(string word)
         {
             int number;
             return int.TryParse(word, out number) && number >= 1 && number <= m_numbered.Count ? m_numbered[number - 1] : null;
@@ -94,7 +107,7 @@ namespace Example
 
         /// <summary>
         /// Lists the active views in scene order, each indented under the views it sits in, with their
-        /// non-empty texts, toggles, and numbered input fields and buttons.
+        /// non-empty texts, toggles, images that show a sprite, and numbered lists, input fields and buttons.
         /// </summary>
         private static void Print()
         {
@@ -106,14 +119,15 @@ namespace Example
                 var indent = new string(' ', 2 * Depth(behaviour.transform));
                 var name = behaviour.gameObject.name;
                 if (behaviour is IView)
-                    Console.WriteLine(indent.Substring(2) + behaviour.GetType().Name + ":");
+                    Console.WriteLine(indent.Substring(2) + (behaviour is ScrollListView ? Number(behaviour) + " " : "") + behaviour.GetType().Name + ":");
                 else if (behaviour is Button || behaviour is TMP_InputField)
                 {
-                    m_numbered.Add((Selectable)behaviour);
                     var field = behaviour as TMP_InputField;
                     var off = ((Selectable)behaviour).IsInteractable() ? "" : " (disabled)";
-                    Console.WriteLine(indent + "[" + m_numbered.Count + "] " + name + (field != null ? " \"" + field.text + "\"" : "") + off);
+                    Console.WriteLine(indent + Number(behaviour) + " " + name + (field != null ? " \"" + field.text + "\"" : "") + off);
                 }
+                else if (behaviour is Image && ((Image)behaviour).sprite != null && ((Image)behaviour).sprite.name != "")
+                    Console.WriteLine(indent + name + ": <" + ((Image)behaviour).sprite.name + ">");
                 else if (behaviour is Toggle)
                     Console.WriteLine(indent + name + (((Toggle)behaviour).isOn ? " [x]" : " [ ]"));
                 else
@@ -124,11 +138,21 @@ namespace Example
             }
         }
 
-        // A scroll snap shows only its current page: an object on another page is off the screen.
+        private static string Number(Behaviour behaviour)
+        {
+            m_numbered.Add(behaviour);
+            return "[" + m_numbered.Count + "]";
+        }
+
+        // A scroll snap shows only its current page: an object on another page is off the screen, as is one
+        // in a group faded out.
         private static bool OffScreen(Transform transform)
         {
-            for (; transform.parent != null; transform = transform.parent)
+            for (; transform != null; transform = transform.parent)
             {
+                var group = transform.GetComponent<CanvasGroup>();
+                if (group != null && group.alpha == 0f) return true;
+                if (transform.parent == null) break;
                 var snap = transform.parent.GetComponent<HorizontalScrollSnap>();
                 if (snap != null && snap.transform.GetChild(snap.CurrentPage) != transform) return true;
             }

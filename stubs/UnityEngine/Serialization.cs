@@ -45,7 +45,7 @@ namespace UnityEngine
         }
 
         // As Unity does, a type without a parameterless constructor is made without running one.
-        private static object New(Type type)
+        internal static object New(Type type)
         {
             var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             return type.GetConstructor(flags, null, Type.EmptyTypes, null) != null
@@ -85,35 +85,41 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Fills each null serialized field the way a prefab with blank art deserializes: "" for a string,
-        /// empty arrays and lists, new plain classes, and (with an owner) a child object named after the
-        /// field for a GameObject or Component; a component already on the owner or above it is reused.
-        /// ScriptableObjects stay null.
+        /// Fills each null serialized field the way a prefab with blank art deserializes.
         /// </summary>
         internal static void Fill(object target, GameObject owner)
         {
             foreach (var field in Fields(target.GetType()))
             {
                 if (field.GetValue(target) != null) continue;
-                var type = field.FieldType;
-                object value;
-                if (type == typeof(string)) value = "";
-                else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
-                else if (!typeof(Object).IsAssignableFrom(type))
-                {
-                    value = New(type);
-                    if (!IsList(type)) Fill(value, owner);
-                }
-                else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-                {
-                    if (owner is null) continue;
-                    value = type == typeof(GameObject) ? Child(owner, field.Name) : Reuse(owner, type) ?? (type.IsAbstract ? null : Child(owner, field.Name, type));
-                    if (value == null) continue;
-                }
-                else if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object) || type == typeof(TextAsset)) continue;
-                else value = New(type);
-                field.SetValue(target, value);
+                var value = Blank(field.FieldType, field.Name, owner, true);
+                if (value != null) field.SetValue(target, value);
             }
+        }
+
+        /// <summary>
+        /// "" for a string, empty arrays and lists, new plain classes and engine assets, and (with an owner)
+        /// a child object named after the field for a GameObject or Component; with reuse, a component already
+        /// on the owner or above it is taken instead. ScriptableObjects stay null.
+        /// </summary>
+        internal static object Blank(Type type, string name, GameObject owner, bool reuse)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (!typeof(Object).IsAssignableFrom(type))
+            {
+                var value = New(type);
+                if (!IsList(type)) Fill(value, owner);
+                return value;
+            }
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                if (owner is null) return null;
+                if (type == typeof(GameObject)) return Child(owner, name);
+                return (reuse ? Reuse(owner, type) : null) ?? (type.IsAbstract ? null : Child(owner, name, type));
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object) || type == typeof(TextAsset)) return null;
+            return New(type);
         }
 
         private static GameObject Child(GameObject owner, string name)

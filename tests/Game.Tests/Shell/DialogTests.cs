@@ -75,11 +75,10 @@ namespace Game.Tests.Shell
             future.Catch(e => m_error = e);
         }
 
-        // A star tap sets the stars of the view's model; the prefab stand-in leaves the star button array empty.
+        // A tap on the star button of that count.
         private static void Stars(int count)
         {
-            View<RateUsView>().model.stars.value = count;
-            Wait(Frame);
+            Click(View<RateUsView>(), "m_starButtons[" + (count - 1) + "]");
         }
 
         [Fact]

@@ -53,7 +53,6 @@ namespace Game.Tests.Shell
             Assert.NotNull(Child(calendar, "m_lockedRoot"));
             Assert.Null(Child(calendar, "m_grabRoot"));
             Assert.StartsWith("23h 59m", Text(calendar, "m_timeLeft"));
-            Click(calendar, "m_grabButton");
             Exception refused = null;
             Locator.Resolve<IAppContext>().ExecuteCommand(new GrabWeekBonusCommand()).Catch(e => refused = e);
             Assert.IsType<InvalidOperationException>(refused);
