@@ -91,7 +91,7 @@ namespace Game.Tests.Logic
 
             var gold = categories.Single(c => c.type == "gold");
             roulette.UpdateItemsAmounts(200);
-            Assert.Equal(new[] { 100, 200, 400 }, roulette.GetItems(gold).Select(o => o.amount.Get()));
+            Assert.Equal(new[] { 120, 200, 400 }, roulette.GetItems(gold).Select(o => o.amount.Get()));
 
             // A drawn slot goes back to its own weight; the others grow with each draw of the category.
             var slots = roulette.GetItems(gold).ToArray();

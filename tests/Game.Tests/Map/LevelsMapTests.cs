@@ -55,11 +55,11 @@ namespace Game.Tests.Map
             Assert.Null(Child(Cell("2"), "m_lock"));
             Assert.NotNull(Child(Cell("3"), "m_lock"));
 
-            string toast = null;
-            View<CurrenciesView>().m_onToast.AddListener(text => toast = text);
             Click(Cell("3"), "m_button");
-            Assert.Equal("Complete the previous levels first", toast);
+            Assert.Equal("Complete the previous levels first", Text(View<CurrenciesView>(), "m_toast"));
             Assert.Null(View<LevelInfoView>());
+            Wait(3);
+            Assert.Null(Child(View<CurrenciesView>(), "m_toast"));
             Click(Cell("1"), "m_button");
             Assert.Equal("Level 1", Text(View<LevelInfoView>(), "m_levelNumText"));
             Back();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using DraneTro.Arch;
 using DraneTro.Arch.View;
 using DraneTro.Tweens;
@@ -28,6 +29,7 @@ namespace Assets.game.views.currencies
     public CurrencyView m_ticketView;
     public GameObject m_badInternet;
     public GameObject m_back;
+    public TMP_Text m_toast;
 
     public CurrencyView gold
     {
@@ -45,6 +47,8 @@ namespace Assets.game.views.currencies
 
       m_backButton.onClick.AddListener(OnBackClick);
       m_settingsButton.onClick.AddListener(OnSettingsClick);
+      m_onToast.AddListener(OnToast);
+      m_toast.gameObject.SetActive(false);
     }
 
     protected override void Render()
@@ -67,6 +71,20 @@ namespace Assets.game.views.currencies
     public void Toast(string text)
     {
       m_onToast.Invoke(text);
+    }
+
+    private void OnToast(string text)
+    {
+      StopAllCoroutines();
+      m_toast.text = text;
+      m_toast.gameObject.SetActive(true);
+      StartCoroutine(HideToast());
+    }
+
+    private IEnumerator HideToast()
+    {
+      yield return new WaitForSeconds(3);
+      m_toast.gameObject.SetActive(false);
     }
 
     /// <summary>
