@@ -21,10 +21,6 @@ namespace Assets.game.scenes.roulette
         private readonly IAccount m_account = Locator.Resolve<IAccount>();
         private readonly ItemRepo m_itemRepo = Locator.Resolve<ItemRepo>();
 
-        public RouletteInteractor()
-        {
-        }
-
         public new Future<AwardDef> Spin()
         {
             return base.Spin();
