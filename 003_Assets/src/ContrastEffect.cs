@@ -19,6 +19,9 @@ public class ContrastEffect : MonoBehaviour
 
     private void OnRenderImage(RenderTexture src, RenderTexture dst)
     {
+        if (m_contrastMaterial == null)
+            m_contrastMaterial = new Material(m_contrastShader);
+        m_contrastMaterial.SetFloat("_Contrast", m_contrast);
         Graphics.Blit(src, dst, m_contrastMaterial);
     }
 }

@@ -57,6 +57,7 @@ public class ControlPanelBoost : MonoBehaviour {
         // Undo the 0.4 dimming set when the panel opened.
         GetComponent<CanvasGroup>().alpha = 1;
         panel.SetActive(false);
+        active = true;
     }
 
     void ClearPanelBoost()

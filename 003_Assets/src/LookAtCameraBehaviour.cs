@@ -10,12 +10,12 @@ public class LookAtCameraBehaviour : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (Camera.current == null)
+        if (Camera.main == null)
             return;
 
         // Uses this object's own height, so it turns only around the vertical axis toward the
         // camera.
-        this.transform.LookAt(new Vector3(Camera.current.transform.position.x , this.transform.position.y, Camera.current.transform.position.z));
+        this.transform.LookAt(new Vector3(Camera.main.transform.position.x , this.transform.position.y, Camera.main.transform.position.z));
         
     }
 }

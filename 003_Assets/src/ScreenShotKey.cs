@@ -21,6 +21,7 @@ public class ScreenShotKey : MonoBehaviour
             Debug.Log("Screenshot captured! " + path);
             // multiply scales the resolution, e.g. 2 on a 1920x1080 screen gives 3840x2160.
             ScreenCapture.CaptureScreenshot(path,multiply);
+            IDnamePath++;
 
 
 

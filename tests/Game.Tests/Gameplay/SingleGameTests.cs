@@ -7,9 +7,13 @@ using Assets.game.views.game;
 using Assets.game.views.gameChooseControl;
 using Assets.game.views.gameLose;
 using Assets.game.views.gameResult;
+using DraneTro.Ads;
+using DraneTro.Ads.AdMob;
 using DraneTro.Localization;
 using DraneTro.Unity;
+using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -118,6 +122,39 @@ namespace Game.Tests.Gameplay
             Assert.Equal(3, data.stars);
             Assert.InRange(data.seconds, 46, 49);
             Assert.NotNull(View<GameResultView>());
+        }
+
+        [Fact]
+        public void TheHammerFollowsTheJoystickAndComesBackOnRelease()
+        {
+            PlayerPrefs.SetInt("game_control_type", (int)GameControlMode.Joystick);
+            OpenLevel();
+            var joystick = Child(View<GameView>(), "m_joystickView").GetComponent<GameJoystickView>();
+            var stickBase = Child(joystick, "joystickBG").transform.position;
+            ((IDragHandler)joystick).OnDrag(new PointerEventData { position = new Vector2(stickBase.x + 10, stickBase.y) });
+            Wait(1);
+            var hammer = m_game.Character.m_hammer;
+            Assert.True(hammer.localPosition.x > 1);
+            ((IPointerUpHandler)joystick).OnPointerUp(new PointerEventData());
+            Wait(1);
+            Assert.True(hammer.localPosition.magnitude < 0.1f);
+        }
+
+        [Fact]
+        public void AChestAdClosedEarlyGivesNothingAndTheLevelGoesOn()
+        {
+            PlayerPrefs.SetInt("game_control_type", (int)GameControlMode.Joystick);
+            OpenLevel();
+            var ads = (AdMobAdsService)Locator.Resolve<IAdsService>();
+            System.EventHandler<System.EventArgs> close = ads.HandleRewardBasedVideoClosed;
+            RewardBasedVideoAd.Instance.OnAdOpening += close;
+            m_game.OpenChest(7, Chest.Kind.Wooden);
+            Wait(1);
+            Click(View<GameView>(), "m_unlockButton");
+            Wait(1);
+            RewardBasedVideoAd.Instance.OnAdOpening -= close;
+            Assert.Null(View<ChestView>());
+            Assert.False(m_game.IsPaused());
         }
 
         [Fact]

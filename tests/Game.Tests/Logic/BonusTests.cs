@@ -85,6 +85,10 @@ namespace Game.Tests.Logic
             bonus = new AdsTimeBonus(def);
             Assert.True(bonus.hasBonus.value);
             Assert.Equal(AwardDef.NewGoldAward(125), Take(bonus));
+
+            // A skipped wait stays skipped after a restart.
+            bonus.SkipTimer();
+            Assert.True(new AdsTimeBonus(def).hasBonus.value);
         }
 
         [Fact]

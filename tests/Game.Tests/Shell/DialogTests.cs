@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.game;
 using Assets.game.logic.rateUs;
 using Assets.game.views.alertBox;
@@ -6,6 +7,8 @@ using Assets.game.views.rateUs;
 using DraneTro.Async;
 using DraneTro.Unity;
 using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.Shell
@@ -107,7 +110,11 @@ namespace Game.Tests.Shell
             for (var i = 0; i < 3; i++) rateUs.OnNewLevelComplete();
             int? result = 0;
             router.OpenRateUs().Then(stars => { result = stars; });
+            var on = new Sprite();
+            foreach (var set in View<RateUsView>().m_starSets) set.m_images = new[] { new ImageSet.Entry { key = "on", sprite = on } };
             Stars(4);
+            // The stars up to the chosen one light up.
+            Assert.Equal(new[] { true, true, true, true, false }, View<RateUsView>().m_starSets.Select(set => set.GetComponent<Image>().sprite == on));
             // Back does nothing until the player answers.
             Back();
             Click(View<RateUsView>(), "m_rateUsButton");

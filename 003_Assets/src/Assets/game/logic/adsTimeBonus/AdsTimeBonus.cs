@@ -26,8 +26,9 @@ public class AdsTimeBonus {
 		m_isFirst = AtomStorage.BoolValue(m_storage, "dbf", true);
 		m_lastTime = AtomStorage.DateTimeValue(m_storage, "dbl", new DateTime());
 
-		// First launch starts the wait now rather than granting at once.
-		if (m_lastTime.value == new DateTime()) {
+		// First launch starts the wait now rather than granting at once; a stored MinValue from
+		// GrantFirst or SkipTimer is kept.
+		if (!m_storage.HasKey("dbl")) {
 			m_lastTime.value = DateTime.Now;
 		}
 

@@ -258,6 +258,12 @@ namespace Assets.game.scenes.game
 
         private void UnlockChest()
         {
+            // A second tap before the panel hides finds no chest id stored.
+            if (m_lastChestId == null)
+            {
+                return;
+            }
+
             var isGolden = m_chestType.value == Chest.Kind.Golden;
             var interactor = (isGolden) ? m_goldenChestInterator : m_woodenChestInterator;
 
@@ -273,8 +279,6 @@ namespace Assets.game.scenes.game
                 return;
             }
 
-            // Requires a chest to be open; m_lastChestId.Value throws if no chest id is stored,
-            // such as after a second tap.
             m_game.UnlockChest(m_lastChestId.Value);
 
             m_lastChestId = null;
@@ -344,7 +348,8 @@ namespace Assets.game.scenes.game
                 })
                 .Catch<OperationCanceledException>(ex =>
                 {
-
+                    // A closed ad gives nothing, and the level goes on.
+                    m_game.SetPaused(GameControl.PauseMask.Chest, false);
                 });
         }
 

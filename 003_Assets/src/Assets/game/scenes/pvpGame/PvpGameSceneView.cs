@@ -268,6 +268,7 @@ namespace Assets.game.scenes.pvpGame
         public void Stop()
         {
             _running = false;
+            _timer.Destroy();
         }
 
         bool WaitForPlayers()
@@ -412,6 +413,7 @@ namespace Assets.game.scenes.pvpGame
             {
                 _running = false;
                 Unlisten();
+                _timer.Destroy();
             }
         }
 

@@ -111,6 +111,8 @@ namespace Assets.game.views.game
 				return;
 
 			m_joystickRect.anchoredPosition = m_joystickInitialPoint;
+			m_stickRect.anchoredPosition = Vector2.zero;
+			model.onMove.TryInvoke(Vector2.zero);
 		}
 
 		void IDragHandler.OnDrag(PointerEventData eventData)

@@ -33,7 +33,7 @@ namespace Assets.game.views.rateUs {
 			var stars = model.stars.value.GetValueOrDefault() - 1;
 
 			for (var i = 0; i < m_starSets.Length; i++) {
-				m_starSets[i].SetImage(stars == i ? "on" : "off");
+				m_starSets[i].SetImage(i <= stars ? "on" : "off");
 			}
 
 			// The rate button stays disabled until a star is chosen.
