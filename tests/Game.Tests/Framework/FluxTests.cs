@@ -96,5 +96,24 @@ namespace Game.Tests.Framework
             Assert.Equal("handled boom", dispatcher.Dispatch(new Boom()));
             Assert.False(dispatcher.isDispatching);
         }
+
+        [Fact]
+        public void AStoreMadeOrDroppedDuringADispatchJoinsOrLeavesFromTheNext()
+        {
+            var dispatcher = new FluxDispatcher(MiddlewareUtil.Combine());
+            var log = new List<string>();
+            CounterStore late = null;
+            string dropped = null;
+            dispatcher.Register(a =>
+            {
+                if (late == null) late = new CounterStore(dispatcher, "late", log);
+                dispatcher.Uregister(dropped);
+            });
+            dropped = dispatcher.Register(a => log.Add("dropped"));
+            Assert.Null(dispatcher.Dispatch(new Add { amount = 1 }));
+            Assert.Empty(log);
+            dispatcher.Dispatch(new Add { amount = 1 });
+            Assert.Equal(new[] { "late" }, log);
+        }
     }
 }

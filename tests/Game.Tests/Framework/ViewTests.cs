@@ -179,10 +179,12 @@ namespace Game.Tests.Framework
             var items = Children(grid, true);
             Frames.Step(0.05f);
             Assert.Equal(new[] { true, false, false }, items.Select(v => v.gameObject.activeSelf));
+            // The second, hidden before its turn, stays hidden; the third still comes in on its own turn.
+            items[1].Hide();
             Frames.Step(0.1f);
-            Assert.Equal(new[] { true, true, false }, items.Select(v => v.gameObject.activeSelf));
+            Assert.Equal(new[] { true, false, false }, items.Select(v => v.gameObject.activeSelf));
             Frames.Step(0.1f);
-            Assert.All(items, v => Assert.True(v.gameObject.activeSelf));
+            Assert.Equal(new[] { true, false, true }, items.Select(v => v.gameObject.activeSelf));
         }
     }
 

@@ -92,7 +92,8 @@ namespace DraneTro.Arch.Flux
 				CallbackData data;
 				bool res = m_callbacks.TryGetValue(dispatchToken, out data);
 
-				// A token not found leaves data null, and reading it throws.
+				if (!res)
+					throw new ArgumentException("Unknown dispatch token " + dispatchToken, "dispatchTokens");
 				if (data.pendingID == m_dispatchID) continue;
 
 				InvokeCallback(data);
@@ -108,15 +109,17 @@ namespace DraneTro.Arch.Flux
 
 		private object DispatchInternal(IAction payload)
 		{
+			// A store's callback cannot dispatch: the inner dispatch would end the outer one.
+			if (m_isDispatching)
+				throw new InvalidOperationException("Cannot dispatch in the middle of a dispatch");
 			StartDispatching(payload);
 			try
 			{
-				// Adding or removing a callback inside a callback changes the dictionary during
-				// the enumeration, which throws.
-				foreach (var pair in m_callbacks)
+				// A copy, as callbacks may add or remove callbacks; one removed meanwhile is skipped.
+				foreach (var pair in new List<KeyValuePair<string, CallbackData>>(m_callbacks))
 				{
 					var data = pair.Value;
-					if (data.pendingID == m_dispatchID) continue;
+					if (data.pendingID == m_dispatchID || !m_callbacks.ContainsKey(pair.Key)) continue;
 
 					InvokeCallback(data);
 				}

@@ -36,9 +36,8 @@ namespace DraneTro.Arch.View.AnimationDrivers
 				var tween = Tween.sequence(Tween.delay(delay), self);
 				var completer = new Completer();
 				tween.externComplete = () => completer.Complete();
-				// This tween is not stored in m_tween, so Complete and Cancel on m_tween do not
-				// reach it.
-				gameObject.StartTween(tween);
+				tween.externCancel = () => completer.Complete();
+				gameObject.StartTween(tween, ref m_tween);
 				return completer.future;
 			}
 			
