@@ -10,8 +10,4 @@ namespace TMPro
 
         public string text { get { return m_text; } set { m_text = value; } }
     }
-
-    public class TextMeshProUGUI : TMP_Text
-    {
-    }
 }

@@ -124,35 +124,4 @@ namespace UnityEngine
 
         public override bool keepWaiting { get { return !m_predicate(); } }
     }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-
-        public override bool keepWaiting { get { return m_predicate(); } }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float m_time;
-        private float m_waitUntil = -1f;
-
-        public WaitForSecondsRealtime(float time) { m_time = time; }
-
-        /// <summary>
-        /// The wait starts at the first check, so one instance can be yielded again.
-        /// </summary>
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_waitUntil < 0f) m_waitUntil = Time.realtimeSinceStartup + m_time;
-                var wait = Time.realtimeSinceStartup < m_waitUntil;
-                if (!wait) m_waitUntil = -1f;
-                return wait;
-            }
-        }
-    }
 }

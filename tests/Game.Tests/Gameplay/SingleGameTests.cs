@@ -141,6 +141,23 @@ namespace Game.Tests.Gameplay
         }
 
         [Fact]
+        public void TheHammerSwingsTowardAFingerHeldOnTheScreen()
+        {
+            PlayerPrefs.SetInt("game_control_type", (int)GameControlMode.Finger);
+            OpenLevel();
+            // The camera prefab stands back from the character, as the level's would.
+            var camera = Object.FindObjectOfType<Camera>();
+            camera.transform.position -= Vector3.forward * 10;
+            camera.GetComponent<CameraFollow>().SetTarget(m_game.Character.transform);
+            var body = camera.WorldToScreenPoint(m_game.Character.transform.position);
+            Input.SetMouse(body + new Vector3(0, 270, 0), true);
+            Wait(1);
+            Input.SetMouse(Vector3.zero, false);
+            var hammer = m_game.Character.m_hammer.localPosition;
+            Assert.True(hammer.y > 1 && System.Math.Abs(hammer.x) < 0.1f);
+        }
+
+        [Fact]
         public void AChestAdClosedEarlyGivesNothingAndTheLevelGoesOn()
         {
             PlayerPrefs.SetInt("game_control_type", (int)GameControlMode.Joystick);
