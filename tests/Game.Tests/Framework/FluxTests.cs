@@ -107,7 +107,7 @@ namespace Game.Tests.Framework
             dispatcher.Register(a =>
             {
                 if (late == null) late = new CounterStore(dispatcher, "late", log);
-                dispatcher.Uregister(dropped);
+                dispatcher.Unregister(dropped);
             });
             dropped = dispatcher.Register(a => log.Add("dropped"));
             Assert.Null(dispatcher.Dispatch(new Add { amount = 1 }));

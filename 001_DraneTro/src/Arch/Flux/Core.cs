@@ -43,7 +43,7 @@ namespace DraneTro.Arch.Flux
 		/// <summary>
 		/// Stops dispatching for given callback.
 		/// </summary>
-		void Uregister(string dispatchToken);
+		void Unregister(string dispatchToken);
 
 		/// <summary>
 		/// Waits until specified callbacks are called.

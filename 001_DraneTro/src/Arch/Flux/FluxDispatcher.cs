@@ -74,11 +74,11 @@ namespace DraneTro.Arch.Flux
 			return id;
 		}
 
-		public void Uregister(string dispatchToken)
+		public void Unregister(string dispatchToken)
 		{
 			if (dispatchToken == null)
 				throw new ArgumentNullException("dispatchToken");
-			bool res = m_callbacks.Remove(dispatchToken);
+			m_callbacks.Remove(dispatchToken);
 		}
 
 		public void WaitFor(params string[] dispatchTokens)
