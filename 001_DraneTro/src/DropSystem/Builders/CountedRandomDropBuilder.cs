@@ -34,7 +34,7 @@ namespace DraneTro.DropSystem.Builders
             // Example: entries with 2 and 1 uses left give sum 3; a roll of 2.5 passes the first
             // (2) and lands on the second (3).
             var sum = drops.Sum(d => d.leftDrops);
-            var rnd = context.NextRandom(0f, (float) sum);
+            var rnd = context.NextRandom(0f, sum);
             var value = 0f;
             var drop = drops.FirstOrDefault(d =>
             {

@@ -23,7 +23,7 @@ namespace DraneTro.Arch.View.Grids
 			if (m_viewMapper == null)
 			{
 				m_viewMapper = new PooledKeyedViewMapper(
-					it => ResolveItemView(model, it), (RectTransform)rectTransform, worldPositionStays:false
+					it => ResolveItemView(model, it), rectTransform, worldPositionStays:false
 				);
 			}
 		}

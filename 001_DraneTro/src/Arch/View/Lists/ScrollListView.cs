@@ -101,7 +101,7 @@ namespace DraneTro.Arch.View.Lists
                     offset = m_offset.left;
                 }
 
-                // Ads items size
+                // Add item sizes
                 foreach (var item in model.items)
                 {
                     var itemSize = CalcSize(model, item);
@@ -326,8 +326,7 @@ namespace DraneTro.Arch.View.Lists
         /// </summary>
         private static IView<IHasKey> ResolveViewInternal(ICollectionViewModel containerModel, IHasKey itemModel)
         {
-            var prefab = ViewLoader.Load(itemModel, containerModel.resolver);
-            return prefab;
+            return ViewLoader.Load(itemModel, containerModel.resolver);
         }
 
         /// <summary>

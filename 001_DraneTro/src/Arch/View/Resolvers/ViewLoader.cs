@@ -29,8 +29,7 @@ namespace DraneTro.Arch.View.Resolvers
             }
 
             // The static loader caches prefabs by name for the whole process.
-            var view = m_loader.LoadView(prefabName);
-            return view;
+            return m_loader.LoadView(prefabName);
         }
     }
 }
