@@ -9,7 +9,7 @@ namespace DraneTro.Server
 		/// </summary>
 		public ServerConnectionException(ServerConnectionError error, string message) : base(error + ": " + message)
 		{
-			this.@error = error;
+			this.error = error;
 		}
 
 		public ServerConnectionError error { get; private set; }
