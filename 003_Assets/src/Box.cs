@@ -35,12 +35,12 @@ public class Box : MonoBehaviour
                     Destroy(arrayBox[counterBox - 1].gameObject);
                 }
                 // Создать коробку наверху 
-                Vector3 v = transform.position;
-                Vector3 v2 = new Vector3(v.x, v.y + 1f, v.z);
-                GameObject gameObject = Instantiate(boxPrefab, v2, Quaternion.identity);
+                Vector3 position = transform.position;
+                Vector3 spawnPosition = new Vector3(position.x, position.y + 1f, position.z);
+                GameObject box = Instantiate(boxPrefab, spawnPosition, Quaternion.identity);
 
 
-                arrayBox[counterBox - 1] = gameObject;
+                arrayBox[counterBox - 1] = box;
 
                 // Сброс скрипта до false
                 createBox = false;

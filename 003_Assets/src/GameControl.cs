@@ -86,7 +86,7 @@ public class GameControl : PunBehaviour
         Vector3 startPosition = startPoint.transform.position;
         Quaternion startRotation = startPoint.transform.rotation;
 
-        GameObject character = ( GameObject)PhotonNetwork.Instantiate("CharacterGame", startPosition, startRotation, 0);
+        GameObject character = PhotonNetwork.Instantiate("CharacterGame", startPosition, startRotation, 0);
 
         Character = character.GetComponent<CharacterController>();
 
@@ -108,7 +108,7 @@ public class GameControl : PunBehaviour
         // The prefab's local position is treated as an offset from the character, so the camera
         // starts in its follow position.
         _camera=Instantiate(mainCameraOriginal, mainCameraOriginal.transform.localPosition + characterTransform.position,
-            mainCameraOriginal.transform.rotation).GetComponent<Camera>();
+            mainCameraOriginal.transform.rotation);
 
         _camera.GetComponent<CameraFollow>().SetTarget(characterTransform);
     }

@@ -6,14 +6,14 @@ public class Tools : MonoBehaviour
     public static int RoundUp(float count, int accuracy = 1)
     {
         // e.g. 7.2 with accuracy 5 gives 10.
-        int rem = (Mathf.CeilToInt(count / accuracy));
-        return rem * accuracy;
+        int steps = (Mathf.CeilToInt(count / accuracy));
+        return steps * accuracy;
     }
 
     public static float Round(float count, int zeroCount = 0)
     {
-        float tmp = Mathf.Pow(10, zeroCount);
-        return Mathf.Round(count * tmp) / tmp;
+        float factor = Mathf.Pow(10, zeroCount);
+        return Mathf.Round(count * factor) / factor;
     }
 
     // uv - (U,V) - (A,B)

@@ -3,7 +3,7 @@ public class TrapAxeAuto : MonoBehaviour {
     public float delay = 3;
     public float timer = 2;
     public AnimationCurve anima;
-    Vector3 curPot;
+    Vector3 startEuler;
     float _delay;
     float _timerMax;
     float _timer;
@@ -14,7 +14,7 @@ public class TrapAxeAuto : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Only Z is animated; X and Y keep the rotation the axe started with.
-        curPot = transform.localRotation.eulerAngles;
+        startEuler = transform.localRotation.eulerAngles;
         _timer = timer;
         _timerMax = timer;
         _delay = delay;
@@ -35,7 +35,7 @@ public class TrapAxeAuto : MonoBehaviour {
             } else {
                 value = Mathf.Lerp (angleFinish, angleStart, anima.Evaluate (1 - (_timer / _timerMax)));
             }
-            transform.localRotation = Quaternion.Euler (new Vector3 (curPot.x, curPot.y, value));
+            transform.localRotation = Quaternion.Euler (new Vector3 (startEuler.x, startEuler.y, value));
             if (_timer <= 0) {
                 _timer = timer;
                 _delay = delay;

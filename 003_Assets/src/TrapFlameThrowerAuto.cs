@@ -3,20 +3,20 @@ public class TrapFlameThrowerAuto : MonoBehaviour {
     public float delay = 3;
     public float timer = 3;
     public AnimationCurve anima;
-    Vector3 curPos;
+    Vector3 startScale;
     float delayS;
     float timerS;
     bool attack;
     public ParticleSystem PS;
     // Use this for initialization
     void Start () {
-        curPos = transform.localScale;
+        startScale = transform.localScale;
         delayS = delay;
         timerS = timer;
         // With no start delay the flame is already on at full scale.
         if (delay > 0) {
             PS.Stop ();
-            transform.localScale = new Vector3 (curPos.x, 0, curPos.z);
+            transform.localScale = new Vector3 (startScale.x, 0, startScale.z);
         }
     }
 
@@ -31,7 +31,7 @@ public class TrapFlameThrowerAuto : MonoBehaviour {
             timer -= Time.deltaTime;
             // Y scale follows the curve from timer/timerS = 1 down to 0, so the flame's length is
             // set by the curve played backwards.
-            transform.localScale = new Vector3 (curPos.x, anima.Evaluate (timer / timerS), curPos.z);
+            transform.localScale = new Vector3 (startScale.x, anima.Evaluate (timer / timerS), startScale.z);
             if (timer <= 0) {
                 timer = timerS;
                 delay = delayS;

@@ -51,7 +51,7 @@ public class TrapFreeCrushDown : MonoBehaviour {
             }
 
             //play particle system
-            ParticleSystem effectD = Instantiate (ps, Vector3.zero, Quaternion.identity) as ParticleSystem;
+            ParticleSystem effectD = Instantiate (ps, Vector3.zero, Quaternion.identity);
             effectD.transform.parent = this.transform.parent;
             effectD.transform.position = ps.transform.position;
             effectD.gameObject.SetActive (true);
