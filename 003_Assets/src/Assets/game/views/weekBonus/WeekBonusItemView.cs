@@ -25,8 +25,8 @@ namespace Assets.game.views.weekBonus
             // Each marker is optional; an unassigned one is skipped.
             if (m_unlocked)
             {
-                // Depends on enum numbering: states with a value below 2 count as unlocked.
-                m_unlocked.SetActive((int)state < 2);
+                // Depends on enum order: states before Tomorrow count as unlocked.
+                m_unlocked.SetActive(state < WeekBonusItemState.Tomorrow);
             }
 
             if (m_tomorrow)

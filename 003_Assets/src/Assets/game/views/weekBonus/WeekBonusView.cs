@@ -45,7 +45,7 @@ namespace Assets.game.views.weekBonus
                 // type, and any other type throws.
                 m_itemViews = new PooledKeyedViewMapper(model => model switch
                 {
-                    IWeekBonusCurrencyItemViewModel _ => (IView<IHasKey>)m_currencyViewPrefab,
+                    IWeekBonusCurrencyItemViewModel _ => m_currencyViewPrefab,
                     IWeekBonusKnifeItemViewModel _ => m_knifeViewPrefab,
                     IWeekBonusCharacterItemViewModel _ => m_characterViewPrefab,
                     _ => throw new ArgumentException()
@@ -85,12 +85,12 @@ namespace Assets.game.views.weekBonus
                 {
                     y += height;
 
-                    int rowCount = 0;
+                    int runningWidth = 0;
                     // Measures the row from the current item using prefab widths, adding items
-                    // while the running total in rowCount still fits.
-                    int sizes = items.Skip(count).TakeWhile(o => (rowCount += GetSize(o)) <= maxWidth).Sum(o => GetSize(o));
+                    // while the running total in runningWidth still fits.
+                    int rowWidth = items.Skip(count).TakeWhile(o => (runningWidth += GetSize(o)) <= maxWidth).Sum(o => GetSize(o));
 
-                    x = (maxWidth - sizes) / 2;
+                    x = (maxWidth - rowWidth) / 2;
                 }
 
                 Vector2 position;
@@ -118,7 +118,7 @@ namespace Assets.game.views.weekBonus
         {
             IView view = model switch
             {
-                IWeekBonusCurrencyItemViewModel _ => (IView)m_currencyViewPrefab,
+                IWeekBonusCurrencyItemViewModel _ => m_currencyViewPrefab,
                 IWeekBonusKnifeItemViewModel _ => m_knifeViewPrefab,
                 IWeekBonusCharacterItemViewModel _ => m_characterViewPrefab,
                 _ => null
