@@ -87,9 +87,9 @@ namespace Assets.game.views.currencies
         
         // A non-positive dot product means the particle has reached or passed the target plane on
         // the emitter's far side.
-        var pturnAround = Vector3.Dot(relativePosition, p.position - m_target.position) <= 0;
+        var passedTarget = Vector3.Dot(relativePosition, p.position - m_target.position) <= 0;
         
-        if (pturnAround)
+        if (passedTarget)
         {
           p.remainingLifetime = 0;
           m_onParticleDestroyed.Invoke();

@@ -58,10 +58,10 @@ namespace Assets.game.views.footerPanel
     protected override void Start()
     {
       base.Start();
-      StartCoroutine(YieldWidthButtin());
+      StartCoroutine(SizeToggleToPlayButton());
     }
 
-    IEnumerator YieldWidthButtin()
+    IEnumerator SizeToggleToPlayButton()
     {
       // Wait until layout has run so the play button's rect has its final size before the
       // highlight copies it.

@@ -82,11 +82,11 @@ namespace Assets.game.views.game
 			{
 				// The star text is only rewritten when the count changes, avoiding per-frame
 				// string allocation.
-				var s = m_starsFunc();
-				if (!m_prevStars.HasValue || m_prevStars.Value != s)
+				var stars = m_starsFunc();
+				if (!m_prevStars.HasValue || m_prevStars.Value != stars)
 				{
-					m_prevStars = s;
-					m_stars.text = s.ToString();
+					m_prevStars = stars;
+					m_stars.text = stars.ToString();
 				}
 			}
 		}

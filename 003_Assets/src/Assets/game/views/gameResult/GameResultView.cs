@@ -16,13 +16,13 @@ namespace Assets.game.views.gameResult
 		[Header("ShowDelayed")]
 		public CanvasGroup m_backgroundContent;
 
-		float delayed = 0f;
-		float startDelayed = 0f;
+		float m_fadeElapsed = 0f;
+		float m_delayElapsed = 0f;
 
         [Header("ShowDarken")]
         public CanvasGroup m_darkenContent;
-        float dark_delayed = 0f;
-        float dark_startDelayed = 0f;
+        float m_darkenFadeElapsed = 0f;
+        float m_darkenDelayElapsed = 0f;
 
         [Header("Texts")]
         public TMP_Text m_levelNumText;
@@ -41,11 +41,11 @@ namespace Assets.game.views.gameResult
 		public Button m_takeButton;
 		public Button m_doubleTakeButton;
 
-		float m_delayed = 0.5f;
-		float m_startDelayed = 4f;
+		float m_fadeDuration = 0.5f;
+		float m_fadeDelay = 4f;
 
-        float m_dark_delayed = 0.5f;
-        float m_dark_startDelayed = 0.25f;
+        float m_darkenFadeDuration = 0.5f;
+        float m_darkenFadeDelay = 0.25f;
 
         public Vector3 takePoint{ get { return m_takeButton.transform.position; } }
 		public Vector3 doubleTakePoint{ get { return m_doubleTakeButton.transform.position; } }
@@ -76,25 +76,25 @@ namespace Assets.game.views.gameResult
 		/// fades over 0.5 s.
 		/// </summary>
 		void Update() {
-			startDelayed += Time.deltaTime;
-			if (startDelayed >= m_startDelayed && delayed < m_delayed) {
-				delayed += Time.deltaTime;
-				if (delayed >= m_delayed) {
+			m_delayElapsed += Time.deltaTime;
+			if (m_delayElapsed >= m_fadeDelay && m_fadeElapsed < m_fadeDuration) {
+				m_fadeElapsed += Time.deltaTime;
+				if (m_fadeElapsed >= m_fadeDuration) {
 					// Clamped so alpha stops at exactly 1.
-					delayed = m_delayed;
+					m_fadeElapsed = m_fadeDuration;
 				}
-				m_backgroundContent.alpha = delayed / m_delayed;
+				m_backgroundContent.alpha = m_fadeElapsed / m_fadeDuration;
 			}
 
 
-            dark_startDelayed += Time.deltaTime;
-            if (dark_startDelayed >= m_dark_startDelayed && dark_delayed < m_dark_delayed)
+            m_darkenDelayElapsed += Time.deltaTime;
+            if (m_darkenDelayElapsed >= m_darkenFadeDelay && m_darkenFadeElapsed < m_darkenFadeDuration)
             {
-                dark_delayed += Time.deltaTime;
-                if (dark_delayed >= m_dark_delayed) {
-                    dark_delayed = m_dark_delayed;
+                m_darkenFadeElapsed += Time.deltaTime;
+                if (m_darkenFadeElapsed >= m_darkenFadeDuration) {
+                    m_darkenFadeElapsed = m_darkenFadeDuration;
                 }
-                m_darkenContent.alpha = dark_delayed / m_dark_delayed;
+                m_darkenContent.alpha = m_darkenFadeElapsed / m_darkenFadeDuration;
             }
 
         }
@@ -106,12 +106,12 @@ namespace Assets.game.views.gameResult
 		{
 			base.WillModelReset ();
 			m_backgroundContent.alpha = 0;
-			delayed = 0f;
-			startDelayed = 0f;
+			m_fadeElapsed = 0f;
+			m_delayElapsed = 0f;
 
             m_darkenContent.alpha = 0;
-            dark_delayed = 0f;
-            dark_startDelayed = 0f;
+            m_darkenFadeElapsed = 0f;
+            m_darkenDelayElapsed = 0f;
         }
 
         protected override void Render()

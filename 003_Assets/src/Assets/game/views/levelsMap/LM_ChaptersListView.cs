@@ -11,18 +11,18 @@ namespace Assets.game.views.levelsMap {
 	public sealed class LM_ChaptersListView : ScrollListView {
 		public float m_scrollToBottomDuration = 1f;
 
-		private TweenBase m_scrollToButtonTween;
+		private TweenBase m_scrollToBottomTween;
 
 		/// <summary>
 		/// Any running scroll tween is cancelled first so two tweens never fight over the position.
 		/// </summary>
 		internal void ScrollToEnd() {
-			if (m_scrollToButtonTween != null) {
-				m_scrollToButtonTween.Cancel();
+			if (m_scrollToBottomTween != null) {
+				m_scrollToBottomTween.Cancel();
 			}
 			// A normalized vertical position of 1 is the top and 0 the bottom, so this eases from
 			// top to bottom.
-			m_scrollToButtonTween = 
+			m_scrollToBottomTween = 
 				Tween.fromTo(
 					1,
 					0,
@@ -30,7 +30,7 @@ namespace Assets.game.views.levelsMap {
 					Easings.CircEaseOut,
 					v => scroll.verticalNormalizedPosition = v);
 
-			gameObject.StartTween(m_scrollToButtonTween);
+			gameObject.StartTween(m_scrollToBottomTween);
 		}
 
 		/// <summary>
@@ -39,8 +39,8 @@ namespace Assets.game.views.levelsMap {
 		/// </summary>
 		protected override void WillModelReset() {
 			base.WillModelReset();
-			if (m_scrollToButtonTween != null) {
-				m_scrollToButtonTween.Cancel();
+			if (m_scrollToBottomTween != null) {
+				m_scrollToBottomTween.Cancel();
 			}
 		}
 	}

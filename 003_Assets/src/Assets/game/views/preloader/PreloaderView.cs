@@ -81,9 +81,9 @@ namespace Assets.game.views.preloader {
 		/// <summary>
 		/// Auth and loading panels are mutually exclusive, and switching always hides the ads lock.
 		/// </summary>
-		private void SetAuth(bool flag) {
-			m_authRoot.SetActive(flag);
-			m_loadingRoot.SetActive(!flag);
+		private void SetAuth(bool showAuth) {
+			m_authRoot.SetActive(showAuth);
+			m_loadingRoot.SetActive(!showAuth);
 			m_adsLock.SetActive(false);
 		}
 

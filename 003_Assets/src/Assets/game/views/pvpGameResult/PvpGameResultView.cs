@@ -43,12 +43,12 @@ namespace Assets.game.views.pvpGameResult {
 			
 			// Win and lose roots are always opposite, so exactly one group is visible.
 			var isWin = model.isWin.value;
-			foreach (var gameObject in m_winRoots) {
-				gameObject.SetActive(isWin);
+			foreach (var root in m_winRoots) {
+				root.SetActive(isWin);
 			}
 
-			foreach (var gameObject in m_loseRoots) {
-				gameObject.SetActive(!isWin);
+			foreach (var root in m_loseRoots) {
+				root.SetActive(!isWin);
 			}
 			
 			m_ratingText.text	= model.rating.value;

@@ -30,14 +30,14 @@ namespace Assets.game.views.rateUs {
 			base.Render();
 
 			// No choice gives -1; a choice of 3 stars gives index 2.
-			var stars = model.stars.value.GetValueOrDefault() - 1;
+			var lastStarIndex = model.stars.value.GetValueOrDefault() - 1;
 
 			for (var i = 0; i < m_starSets.Length; i++) {
-				m_starSets[i].SetImage(i <= stars ? "on" : "off");
+				m_starSets[i].SetImage(i <= lastStarIndex ? "on" : "off");
 			}
 
 			// The rate button stays disabled until a star is chosen.
-			m_rateUsButton.interactable = stars != -1;
+			m_rateUsButton.interactable = lastStarIndex != -1;
 		}
 	}
 }

@@ -107,11 +107,11 @@ namespace Assets.game.views.roulette
 
 		private void OnRoll()
 		{
-			var itemHeight = m_itemHeight / 2f;
+			var halfItemHeight = m_itemHeight / 2f;
 			// Stops the strip somewhere from half a tile before to half a tile after the exact
 			// stop, by the offset range. With min 0.2, max 0.8 and height 100 the offset is -30 to
 			// 30.
-			var stopOffset = -itemHeight + m_itemHeight * Random.Range(m_rollStopOffsetMin, m_rollStopOffsetMax);
+			var stopOffset = -halfItemHeight + m_itemHeight * Random.Range(m_rollStopOffsetMin, m_rollStopOffsetMax);
 			var distanceWithoutOffset = m_rollScrolledItemCount * m_itemHeight;
 			var distanceWithOffset = distanceWithoutOffset + stopOffset;
 			
