@@ -38,10 +38,10 @@ namespace Assets.game.app
                 var attribs = (CommandHandlerAttribute[]) type.GetCustomAttributes(typeof (CommandHandlerAttribute), false);
                 // Each handler type needs a public parameterless constructor and must implement
                 // IHasWrapper, or registration throws.
-                var handlerWrapper = (IHasWrapper) Activator.CreateInstance(type);
+                var handler = (IHasWrapper) Activator.CreateInstance(type);
                 // Dictionary.Add throws if two handlers declare the same command type, so a
                 // duplicate stops registration partway.
-                m_handlers.Add(attribs[0].commandType, handlerWrapper.CreateWrapper());
+                m_handlers.Add(attribs[0].commandType, handler.CreateWrapper());
             }
         }
 

@@ -171,11 +171,7 @@ namespace Assets.game.app
         {
             return OpenLoader(progress =>
             {
-                PushScene(() =>
-                {
-                    var scene = new WeekBonusScene();
-                    return scene;
-                });
+                PushScene(() => new WeekBonusScene());
 
                 return Future.Value();
             });
@@ -183,11 +179,7 @@ namespace Assets.game.app
 
         public void OpenPvpLock()
         {
-            PushScene(() =>
-            {
-                var scene = new PvpLockScene();
-                return scene;
-            });
+            PushScene(() => new PvpLockScene());
         }
         
         /// <summary>
@@ -206,12 +198,7 @@ namespace Assets.game.app
 
         public void OpenPvpChooseModeInternal()
         {
-            SetScene(() =>
-                {
-                    var scene = new PvpChooseModeScene();
-                    return scene;
-                }
-            );
+            SetScene(() => new PvpChooseModeScene());
         }
         
         /// <summary>
@@ -229,11 +216,7 @@ namespace Assets.game.app
 
         internal void OpenPvpGameResultInternal(PvpGameResultBundle bundle)
         {
-            SetScene(() =>
-            {
-                var scene = new PvpGameResultScene(bundle);
-                return scene;
-            });
+            SetScene(() => new PvpGameResultScene(bundle));
         }
         
         public Future OpenLevelsMap()
@@ -337,11 +320,7 @@ namespace Assets.game.app
 
         public void OpenGameResult(GameResultBundle bundle)
         {
-            SetScene(() =>
-            {
-                var scene = new GameResultScene(bundle);
-                return scene;
-            });
+            SetScene(() => new GameResultScene(bundle));
         }
         
         /// <summary>
@@ -372,11 +351,7 @@ namespace Assets.game.app
         {
             var completer = new Completer();
             
-            PushScene(() =>
-            {
-                var scene = new StarterpackScene();
-                return scene;
-            });
+            PushScene(() => new StarterpackScene());
             
             completer.Complete();
             
@@ -385,20 +360,12 @@ namespace Assets.game.app
         
         public void OpenSettings()
         {
-            PushScene(() =>
-            {
-                var scene = new SettingsScene();
-                return scene;
-            });
+            PushScene(() => new SettingsScene());
         }
 
         public void OpenLevelInfo(LevelInfoBundle bundle)
         {
-            PushScene(() =>
-            {
-                var scene = new LevelInfoScene(bundle);
-                return scene;
-            }, false);
+            PushScene(() => new LevelInfoScene(bundle), false);
         }
 
         /// <summary>
@@ -449,9 +416,9 @@ namespace Assets.game.app
             var completer = new Completer();
             
             IAppScene scene = null;
-            Action onGrab = () => RouteBack(scene);
+            Action onChosen = () => RouteBack(scene);
 
-            PushScene(() => scene = new GameChooseControlScene(onGrab), false, () => completer.Complete());
+            PushScene(() => scene = new GameChooseControlScene(onChosen), false, () => completer.Complete());
             return completer.future;
         }
 
@@ -462,7 +429,7 @@ namespace Assets.game.app
 
             IAppScene scene = null;
             // Defaults to Cancel, so closing the box by other means, such as Back, reports Cancel.
-            var b = AlertButton.Cancel;
+            var result = AlertButton.Cancel;
             PushScene(
                 () =>
                     scene = new AlertBoxScene(title, message, cancellable, positive, negative, alertMode, button =>
@@ -470,17 +437,17 @@ namespace Assets.game.app
                         switch (button)
                         {
                             case AlertBoxButton.Positive:
-                                b = AlertButton.Positive;
+                                result = AlertButton.Positive;
                                 break;
                             case AlertBoxButton.Negative:
-                                b = AlertButton.Negative;
+                                result = AlertButton.Negative;
                                 break;
                             case AlertBoxButton.Close:
-                                b = AlertButton.Cancel;
+                                result = AlertButton.Cancel;
                                 break;
                         }
                         RouteBack(scene);
-                    }), false, () => completer.Complete(b));
+                    }), false, () => completer.Complete(result));
             return completer.future;
         }
         

@@ -17,11 +17,11 @@ namespace Assets.game.model.levels
         public int[] starsRewards;
 
         /// <summary>
-        /// Gold for reaching star num (1 to 3).
+        /// Gold for reaching star (1 to 3).
         /// </summary>
-        public int GetAwardForStars(int num)
+        public int GetAwardForStars(int star)
         {
-            return starsRewards[num - 1];
+            return starsRewards[star - 1];
         }
 
         /// <summary>

@@ -61,8 +61,8 @@ internal class IntervalMinutesAction : IAction {
 	}
 	
 	private DateTime GetMinDefeatAdsWatchTime() {
-		int latestIndex = GetMinDateIndex(m_times);
-		return latestIndex == -1 ? DateTime.MinValue : m_times[latestIndex];
+		int oldestIndex = GetMinDateIndex(m_times);
+		return oldestIndex == -1 ? DateTime.MinValue : m_times[oldestIndex];
 	}
 
 	private void SetDefeatAdsLastWatchTime(DateTime dt) {
@@ -70,9 +70,9 @@ internal class IntervalMinutesAction : IAction {
 		// oldest.
 		Array.Resize(ref m_times, m_def.countPerInterval);
 
-		int latestIndex = GetMinDateIndex(m_times);
+		int oldestIndex = GetMinDateIndex(m_times);
 		// Overwrites the oldest slot, keeping the most recent countPerInterval times.
-		m_times[latestIndex] = dt;
+		m_times[oldestIndex] = dt;
 
 		if (m_def.serializeAs != null) {
 			m_log.DebugFormat("Save {0} as {1}", m_def.name, m_def.serializeAs);
