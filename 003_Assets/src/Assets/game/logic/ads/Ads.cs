@@ -64,57 +64,57 @@ public class Ads {
 
 		// Actions
 
-		m_engine.RegisterActions("game_rewarded", def.gameRewarded);
-		m_engine.RegisterActions("game_relive_rewarded", def.gameReliveRewarded);
-		m_engine.RegisterActions("game_cleaning_rewarded", def.gameCleaningRewarded);
-		m_engine.RegisterActions("roulette_rewarded", def.rouletteRewarded);
-		m_engine.RegisterActions("game_interstitial", def.gameInterstitial);
-		m_engine.RegisterActions("banner", def.banner);
-		m_engine.RegisterActions("collection_rewarded", def.collectionRewarded);
-		m_engine.RegisterActions("dailybonus_rewarded", def.dailybonusRewarded);
+		m_engine.RegisterActions(ACTIONS.REWARDED.GAME, def.gameRewarded);
+		m_engine.RegisterActions(ACTIONS.REWARDED.GAME_RELIVE, def.gameReliveRewarded);
+		m_engine.RegisterActions(ACTIONS.REWARDED.GAME_CLEANING, def.gameCleaningRewarded);
+		m_engine.RegisterActions(ACTIONS.REWARDED.ROULETTE, def.rouletteRewarded);
+		m_engine.RegisterActions(ACTIONS.INTERSTITIAL.GAME, def.gameInterstitial);
+		m_engine.RegisterActions(ACTIONS.BANNER, def.banner);
+		m_engine.RegisterActions(ACTIONS.REWARDED.COLLECTION, def.collectionRewarded);
+		m_engine.RegisterActions(ACTIONS.REWARDED.DAILYBONUS, def.dailybonusRewarded);
 		// Every def field must be non-null; RegisterActions reads its actions array directly.
 		m_engine.RegisterActions(ACTIONS.__CACHE__.INTERSTITIAL, def.cacheInterstitial);
 	}
 
 	public bool IsGameRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("game_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.GAME);
 		}
 	}
 
 	public bool IsGameReliveRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("game_relive_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.GAME_RELIVE);
 		}
 	}
 
 	public bool IsGameCleaningRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("game_cleaning_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.GAME_CLEANING);
 		}
 	}
 
 	public bool IsRouletteRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("roulette_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.ROULETTE);
 		}
 	}
 
 	public bool IsGameInterstitialReady {
 		get {
-			return m_adsService.isInterstitialAdAvailable && m_engine.CheckActions("game_interstitial");
+			return m_adsService.isInterstitialAdAvailable && m_engine.CheckActions(ACTIONS.INTERSTITIAL.GAME);
 		}
 	}
 
 	public bool IsCollectionRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("collection_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.COLLECTION);
 		}
 	}
 
 	public bool IsAdsTimeBonusRewardedReady {
 		get {
-			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions("dailybonus_rewarded");
+			return m_adsService.isRewardedAdAvailable && m_engine.CheckActions(ACTIONS.REWARDED.DAILYBONUS);
 		}
 	}
 
@@ -125,7 +125,7 @@ public class Ads {
 	}
 
 	/// <summary>
-	/// Same keys as the literals used elsewhere in this class; the two must stay in step.
+	/// Keys the ad actions are registered and checked under.
 	/// </summary>
 	private static class ACTIONS {
 		public const string BANNER = "banner";
@@ -173,7 +173,7 @@ public class Ads {
 	public bool isBannerVisible {
 		get {
 			// Purchased ad removal overrides every banner gate.
-			return !m_account.adsDisabled.value && m_engine.CheckActions("banner");
+			return !m_account.adsDisabled.value && m_engine.CheckActions(ACTIONS.BANNER);
 		}
 	}
 
@@ -192,7 +192,7 @@ public class Ads {
 	/// Views reset "restart" counters without consuming an interval slot.
 	/// </summary>
 	public void ViewGameRewared() {
-		m_engine.ViewActions("game_rewarded");
+		m_engine.ViewActions(ACTIONS.REWARDED.GAME);
 	}
 
 	public Future ShowGameInterstitial() {
@@ -205,7 +205,7 @@ public class Ads {
 
 			m_log.Debug("ShowGameInterstitialAd");
 			// Gates are consumed before the ad shows, so a failed show still counts as a use.
-			m_engine.UseActions("game_interstitial");
+			m_engine.UseActions(ACTIONS.INTERSTITIAL.GAME);
 			return m_adsService.ShowInterstitialAd();
 		});
 	}
@@ -217,7 +217,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowCollectionRewarded");
-			m_engine.UseActions("collection_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.COLLECTION);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
@@ -229,7 +229,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowDailyBonusRewarded");
-			m_engine.UseActions("dailybonus_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.DAILYBONUS);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
@@ -241,7 +241,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowGameRewarded");
-			m_engine.UseActions("game_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.GAME);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
@@ -253,7 +253,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowGameReliveRewarded");
-			m_engine.UseActions("game_relive_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.GAME_RELIVE);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
@@ -265,7 +265,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowGameCleaningRewarded");
-			m_engine.UseActions("game_cleaning_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.GAME_CLEANING);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
@@ -277,7 +277,7 @@ public class Ads {
 			}
 
 			m_log.Debug("ShowRouletteRewarded");
-			m_engine.UseActions("roulette_rewarded");
+			m_engine.UseActions(ACTIONS.REWARDED.ROULETTE);
 			return m_adsService.ShowRewardedAd();
 		});
 	}
