@@ -62,16 +62,16 @@ namespace Assets.game.scenes.collection
         /// Unknown item types throw instead of counting as not owned, so a bad set definition shows
         /// up at once.
         /// </summary>
-        private bool HasItemOfType(ItemSetTypeDef set)
+        private bool HasItemOfType(ItemSetTypeDef item)
         {
-            switch (set.type)
+            switch (item.type)
             {
                 case ItemSetType.KNIFE:
-                    return m_account.HasKnife(set.key);
+                    return m_account.HasKnife(item.key);
                 case ItemSetType.BOX:
-                    return m_account.HasBox(set.key);
+                    return m_account.HasBox(item.key);
                 case ItemSetType.CHAR:
-                    return m_account.HasCharacter(set.key);
+                    return m_account.HasCharacter(item.key);
                 default:
                     throw new ArgumentException();
             }
@@ -97,16 +97,16 @@ namespace Assets.game.scenes.collection
                             () =>
                             {
                                 var itemModels = def.items.Select(
-                                    set =>
+                                    item =>
                                     {
-                                        switch (set.type)
+                                        switch (item.type)
                                         {
                                             case ItemSetType.KNIFE:
-                                                return new KeyValuePair<ItemSetType, ItemDef>(set.type,m_itemRepo.GetKnife(set.key));
+                                                return new KeyValuePair<ItemSetType, ItemDef>(item.type,m_itemRepo.GetKnife(item.key));
                                             case ItemSetType.BOX:
-                                                return new KeyValuePair<ItemSetType, ItemDef>(set.type,m_itemRepo.GetBox(set.key));
+                                                return new KeyValuePair<ItemSetType, ItemDef>(item.type,m_itemRepo.GetBox(item.key));
                                             case ItemSetType.CHAR:
-                                                return new KeyValuePair<ItemSetType, ItemDef>(set.type,m_itemRepo.GetCharacter(set.key));
+                                                return new KeyValuePair<ItemSetType, ItemDef>(item.type,m_itemRepo.GetCharacter(item.key));
                                             default:
                                                 throw new ArgumentException();
                                         }
@@ -114,7 +114,7 @@ namespace Assets.game.scenes.collection
                                     o => CreateItemViewModel(o.Key,o.Value));
                                 // Before the reward is grabbed, the last slot is the locked bonus
                                 // tile; after, it shows the reward itself.
-                                var bonusModel = m_SetsInteractor.IsGrabbed(def.key).value? (IHasKey)CreateSetUnlockedAwardItemModel(def) : (IHasKey)CreateSetLockedAwardItemModel(def);
+                                var bonusModel = m_SetsInteractor.IsGrabbed(def.key).value? CreateSetUnlockedAwardItemModel(def) : CreateSetLockedAwardItemModel(def);
                                 // Union drops duplicate models, so two equal entries in a set
                                 // would show once.
                                 return itemModels.Union(new[] {bonusModel}).ToArray();
@@ -184,27 +184,27 @@ namespace Assets.game.scenes.collection
                 {
                     // Adds the reward to the account; the branch below decides whether this runs
                     // before or after the grab popup.
-                    var openGrabFromAccountAction = new Action(() => m_account.AddAward(def.reward));
+                    var addAwardToAccount = new Action(() => m_account.AddAward(def.reward));
                     var openGrabFuture = new Func<Future>(() =>
                     {
                         var title = DraneTro.Localization.Localization.Localize("YOUR_AWARD");
                         return router.OpenGrab(title,def.reward,true);
                     });
-                    var openGrabFarFuture = Future.Value();
+                    var grabChain = Future.Value();
                     // Item rewards are added to the account before the popup opens. Gold and
                     // tickets are added only once the popup completes, and WhenComplete adds them
                     // even if it fails.
                     if (def.reward.type == AwardType.Box||def.reward.type == AwardType.Character||def.reward.type == AwardType.Knife)
                     {
-                        openGrabFarFuture = openGrabFarFuture.Then(openGrabFromAccountAction).Then(openGrabFuture);
+                        grabChain = grabChain.Then(addAwardToAccount).Then(openGrabFuture);
                     }
                     else
                     {
-                        openGrabFarFuture = openGrabFarFuture.Then(openGrabFuture).WhenComplete(openGrabFromAccountAction);
+                        grabChain = grabChain.Then(openGrabFuture).WhenComplete(addAwardToAccount);
                     }
                     // The set is marked grabbed and analytics is sent only after the chain above,
                     // so the panel flips to the unlocked reward last.
-                    openGrabFarFuture.Then(() =>
+                    grabChain.Then(() =>
                     {
                         m_account.GrabSet(def.key);
                     }).Then(() =>

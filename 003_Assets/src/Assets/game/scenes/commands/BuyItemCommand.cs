@@ -148,7 +148,7 @@ namespace Assets.game.scenes.commands {
 
             // Any answer other than Positive throws OperationCanceledException, which stops the
             // purchase chain before payment is taken.
-            return (Future) m_router.Alert(title, msg, true, ok, no).Then(b => {
+            return m_router.Alert(title, msg, true, ok, no).Then(b => {
                 if(b != AlertButton.Positive) {
                     throw new OperationCanceledException();
                 }

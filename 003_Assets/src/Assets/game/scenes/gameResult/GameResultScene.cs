@@ -154,8 +154,8 @@ namespace Assets.game.scenes.gameResult
             const int levelNumberOfStarterpack = 7;
             // Opens the starter pack after every seventh level, but only on the first clear of it
             // (oldStars is 0).
-            bool b = m_bundle.levelNum % levelNumberOfStarterpack == 0 && m_bundle.oldStars == 0;
-            if (b == true) return router.OpenStarterpack();
+            bool showStarterpack = m_bundle.levelNum % levelNumberOfStarterpack == 0 && m_bundle.oldStars == 0;
+            if (showStarterpack == true) return router.OpenStarterpack();
             return router.OpenLevelsMap();
           } ).Catch<OperationCanceledException>( ex =>
           {

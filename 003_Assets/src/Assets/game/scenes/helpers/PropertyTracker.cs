@@ -19,11 +19,11 @@ namespace Assets.game.scenes.helpers
 
     public bool Changed()
     {
-      T t = this.m_func();
+      T current = this.m_func();
       // The stored value is updated on every call, so each change is reported only once.
-      bool flag = !PropertyTracker<T>.AreEquals( ref t, ref this.m_value );
-      this.m_value = t;
-      return flag;
+      bool changed = !PropertyTracker<T>.AreEquals( ref current, ref this.m_value );
+      this.m_value = current;
+      return changed;
     }
 
     private static bool AreEquals( ref T a, ref T b )

@@ -23,8 +23,7 @@ namespace Assets.game.scenes.interators
             {
                 var itemsSetsAvailable = itemSetsRepo.GetItemsSets().Count(o => IsCollected(o).value);
                 var itemsSetsGrabbed = m_account.grabbedSets.value.Length;
-                var count = Math.Max(0,itemsSetsAvailable - itemsSetsGrabbed);
-                return count;
+                return Math.Max(0,itemsSetsAvailable - itemsSetsGrabbed);
             });
         }
 

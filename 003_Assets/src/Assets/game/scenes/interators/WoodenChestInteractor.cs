@@ -51,8 +51,7 @@ namespace Assets.game.scenes.interators
         {
             var node = m_config.GetRawNode(Defines.Config.Chest);
             var def = new RouletteDef(node);
-            var roulette = new Roulette(def, m_storage);
-            return roulette;
+            return new Roulette(def, m_storage);
         }
 
         protected override ISwitcher<RouletteCategory> CreateRouletteCategorySwitcher()

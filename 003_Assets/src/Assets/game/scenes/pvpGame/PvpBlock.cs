@@ -10,17 +10,17 @@ public class PvpBlock : MonoBehaviour {
   /// must exist.
   /// </summary>
   public static PvpBlock Load() {
-    var scene = FindObjectOfType<PvpBlock>();
-    if (scene != null) return scene;
+    var block = FindObjectOfType<PvpBlock>();
+    if (block != null) return block;
 
     var start = FindObjectOfType<StartPoint>();
 
     var prefab = Resources.Load<PvpBlock>("PvpBlock");
-    scene = Instantiate(prefab,
+    block = Instantiate(prefab,
         start.transform.position,
         Quaternion.identity);
 
-    return scene;
+    return block;
   }
 
   public void Open() {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Assets.game.model.shared.award;
+using Assets.game.scenes.game;
 using Assets.game.scenes.pvpChooseMode;
 using Assets.game.views.game;
 using Assets.game.views.pvpGame;
@@ -62,13 +63,13 @@ namespace Assets.game.scenes.pvpGame
         {
             get
             {
-                // Defaults to mode value 1 when nothing has been saved; setting the property
+                // Defaults to Joystick when nothing has been saved; setting the property
                 // stores the value and reapplies it right away.
-                return (GameControlMode) PlayerPrefs.GetInt("game_control_type", 1);
+                return (GameControlMode) PlayerPrefs.GetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int) GameControlMode.Joystick);
             }
             set
             {
-                PlayerPrefs.SetInt("game_control_type", (int) value);
+                PlayerPrefs.SetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int) value);
                 UpdateControlMode();
             }
         }
@@ -192,7 +193,7 @@ namespace Assets.game.scenes.pvpGame
 
             // Both tables are indexed by position minus 1, so only positions 1 to 4 are valid; for
             // example position 2 gives 15 rating and 40 gold.
-            var prices = new[] { 20, 15, 10, 5 };
+            var ratings = new[] { 20, 15, 10, 5 };
             var goldAwards = new[] { 50, 40, 30, 20 };
 
             // Position 0 or less means a loss, with zero rating and no awards.
@@ -202,7 +203,7 @@ namespace Assets.game.scenes.pvpGame
             {
                 isWin = isWin,
                 position = position,
-                rating = isWin ? prices[position-1] : 0,
+                rating = isWin ? ratings[position-1] : 0,
                 awards = isWin ? new [] { AwardDef.NewGoldAward(goldAwards[position-1]) } : new AwardDef[0]
             };
             router.OpenPvpGameResult(bundle);

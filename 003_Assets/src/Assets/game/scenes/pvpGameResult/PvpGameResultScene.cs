@@ -66,8 +66,8 @@ namespace Assets.game.scenes.pvpGameResult
         {
             // Puts the sign in front of the absolute value: 15 gives "+15", -5 gives "-5", and 0
             // gives "0".
-            string s = m_bundle.rating > 0 ? "+{0}" : m_bundle.rating < 0 ? "-{0}" : "{0}";
-            return Atom.Value(string.Format(s, System.Math.Abs(m_bundle.rating)));
+            string format = m_bundle.rating > 0 ? "+{0}" : m_bundle.rating < 0 ? "-{0}" : "{0}";
+            return Atom.Value(string.Format(format, System.Math.Abs(m_bundle.rating)));
         }
 
         private ICollectionViewModel CreateBackpack()

@@ -65,8 +65,8 @@ namespace Assets.game.scenes.store {
 
         class StorePurchaseModelViewResolver : IViewResolver {
             public string Resolve(IHasKey model) {
-                var cast = (IStorePurchaseModel)model;
-                switch (cast.type) {
+                var purchase = (IStorePurchaseModel)model;
+                switch (purchase.type) {
                     // Index 0, and any index above 3, falls through to the default A template, so
                     // five or more items reuse it.
                     case 3: return "prefabs/store/Purchase D Item Template";

@@ -56,19 +56,18 @@ namespace Assets.game.scenes.store {
 
                     // получаем доступные награды
                     var knife = m_starterpack.currentItem.awards.FirstOrDefault(o => o.type == AwardType.Knife);
-                    var drill = m_starterpack.currentItem.awards.FirstOrDefault(o => o.type == AwardType.Box);
+                    var box = m_starterpack.currentItem.awards.FirstOrDefault(o => o.type == AwardType.Box);
                     var character = m_starterpack.currentItem.awards.FirstOrDefault(o => o.type == AwardType.Character);
 
                     // An award type missing from the pack counts as owned, so only awards actually
                     // in the pack can keep it visible.
                     var knifeOwned = knife == null || m_account.HasKnife(knife.awardKey);
-                    var boxOwned = drill == null || m_account.HasBox(drill.awardKey);
+                    var boxOwned = box == null || m_account.HasBox(box.awardKey);
                     var characterOwned = character == null || m_account.HasCharacter(character.awardKey);
 
                     // Visible while at least one knife, box or character award in the pack is not
                     // yet owned; a pack with none of these types is hidden.
-                    var visible = !(knifeOwned && boxOwned && characterOwned);
-                    return visible;
+                    return !(knifeOwned && boxOwned && characterOwned);
                 });
             }
         }

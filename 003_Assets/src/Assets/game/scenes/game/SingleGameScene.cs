@@ -159,9 +159,9 @@ namespace Assets.game.scenes.game
             m_gameView.SetTime(() =>
             {
                 var totalTime = m_bundle.levelDef.timeForTwoStars;
-                var takenTime = Math.Max(0, totalTime - m_game.time);
+                var timeLeft = Math.Max(0, totalTime - m_game.time);
 
-                return (float)takenTime / totalTime;
+                return timeLeft / totalTime;
             });
 
             m_gameView.SetStars(() =>

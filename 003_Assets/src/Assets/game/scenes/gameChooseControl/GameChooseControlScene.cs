@@ -1,3 +1,4 @@
+using Assets.game.scenes.game;
 using Assets.game.views.gameChooseControl;
 using System;
 using UnityEngine;
@@ -47,7 +48,7 @@ namespace Assets.game.scenes.gameChooseControl
         {
             // This key must match the one the game scene reads; saving any mode means the choice
             // is not asked again.
-            PlayerPrefs.SetInt("game_control_type", (int)mode);
+            PlayerPrefs.SetInt(GameScene.PREFS_CONTROL_MODE_KEY, (int)mode);
         }
     }
 }
