@@ -16,6 +16,13 @@ namespace Game.Tests
     [Collection("engine")]
     public abstract class EngineTest
     {
+        protected const float Frame = 1f / 30;
+
+        protected static void Wait(float seconds, float frame = Frame)
+        {
+            for (var time = 0f; time < seconds; time += frame) Frames.Step(frame);
+        }
+
         protected EngineTest()
         {
             foreach (var transform in Object.FindObjectsOfType<Transform>())

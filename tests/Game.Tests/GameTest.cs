@@ -16,8 +16,6 @@ namespace Game.Tests
     // buttons the views hold, the Escape key for back. Each test starts from fresh storage.
     public abstract class GameTest : EngineTest
     {
-        protected const float Frame = 1f / 30;
-
         protected GameTest()
         {
             PlayerPrefs.DeleteAll();
@@ -47,11 +45,6 @@ namespace Game.Tests
         protected static IAppRouter router { get { return Locator.Resolve<IAppRouter>(); } }
 
         protected static IAccount account { get { return Locator.Resolve<IAccount>(); } }
-
-        protected static void Wait(float seconds)
-        {
-            for (var time = 0f; time < seconds; time += Frame) Frames.Step(Frame);
-        }
 
         // The first active view of that type, or null.
         protected static T View<T>() where T : Component

@@ -1,16 +1,14 @@
 using System;
 using Assets.game;
 using Assets.game.app;
-using Assets.game.logic.account;
 using Assets.game.logic.weekBonus;
 using Assets.game.scenes.commands;
 using DraneTro.Unity;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.App
 {
-    public class AppContextTests : EngineTest
+    public class AppContextTests : GameTest
     {
         private class Unknown : ICommand<int> {}
         private class UnknownPlain : ICommand {}
@@ -18,10 +16,8 @@ namespace Game.Tests.App
         [Fact]
         public void ContextRoutesCommandsToTheirHandlersAndReportsMissingOnes()
         {
-            PlayerPrefs.DeleteAll();
-            new GameObject("loop").AddComponent<GameLoop>();
+            StartGame(0);
             var context = Locator.Resolve<IAppContext>();
-            var account = Locator.Resolve<IAccount>();
             var weekBonus = Locator.Resolve<WeekBonus>();
 
             if (weekBonus.currentDay.value == 0) weekBonus.ActivateNextBonus();

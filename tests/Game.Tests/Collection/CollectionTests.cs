@@ -1,24 +1,19 @@
 using System.Linq;
-using Assets.game.logic.account;
 using Assets.game.views.alertBox;
 using Assets.game.views.collection;
 using Assets.game.views.footerPanel;
 using Assets.game.views.storeGrab;
 using DraneTro.Arch.View.Lists;
-using DraneTro.Unity;
 using Xunit;
 
 namespace Game.Tests.Collection
 {
     public class CollectionTests : GameTest
     {
-        private static IAccount Account => Locator.Resolve<IAccount>();
-
         // Home, the week bonus closed, then the footer's collection button.
         private static CollectionView OpenCollection()
         {
-            StartGame();
-            Back();
+            StartAtHome();
             Click(View<FooterPanelView>(), "m_collectionButton");
             Wait(1);
             return View<CollectionView>();
@@ -52,17 +47,17 @@ namespace Game.Tests.Collection
             Assert.Equal("300 gold", Text(kitchen, "m_price"));
             Click(kitchen, "m_button");
             Confirm();
-            Assert.Equal(0, Account.gold.value);
-            Assert.True(Account.HasKnife("knife_kitchen"));
+            Assert.Equal(0, account.gold.value);
+            Assert.True(account.HasKnife("knife_kitchen"));
             Assert.NotNull(View<StoreGrabView>());
             Click(View<StoreGrabView>(), "m_grabButton");
             Wait(1);
 
             // Owned first, newest first: the kitchen knife leads and becomes the active one when tapped.
-            Assert.Equal("knife_default", Account.activeKnife.value);
+            Assert.Equal("knife_default", account.activeKnife.value);
             var owned = Cell(knives, 0);
             Click(owned, "m_button");
-            Assert.Equal("knife_kitchen", Account.activeKnife.value);
+            Assert.Equal("knife_kitchen", account.activeKnife.value);
             Assert.NotNull(Child(owned, "m_activeRoot"));
             Assert.Null(Child(Cell(knives, 1), "m_activeRoot"));
 
@@ -81,16 +76,16 @@ namespace Game.Tests.Collection
             Click(Cell(collection.m_charactersView, 1), "m_button");
             Wait(1);
             Assert.Null(View<AlertBoxView>());
-            Assert.Equal(300, Account.gold.value);
-            Assert.False(Account.HasCharacter("char_ninja"));
+            Assert.Equal(300, account.gold.value);
+            Assert.False(account.HasCharacter("char_ninja"));
 
             // The kitchen knife's confirm declined: nothing paid or granted.
             Click(collection, "m_knivesButton");
             Click(Cell(collection.m_knivesView, 1), "m_button");
             Click(View<AlertBoxView>(), "m_negativeButton");
             Wait(1);
-            Assert.Equal(300, Account.gold.value);
-            Assert.False(Account.HasKnife("knife_kitchen"));
+            Assert.Equal(300, account.gold.value);
+            Assert.False(account.HasKnife("knife_kitchen"));
 
             // The gift box takes 2 ads: the first watched counts, the second grants it.
             Click(collection, "m_boxesButton");
@@ -100,11 +95,11 @@ namespace Game.Tests.Collection
             Assert.Equal("Watch ads: 2", Text(gift, "m_adsPrice"));
             Click(gift, "m_button");
             Wait(1);
-            Assert.False(Account.HasBox("box_gift"));
+            Assert.False(account.HasBox("box_gift"));
             Assert.Equal("Watch ads: 1", Text(Cell(boxes, 4), "m_adsPrice"));
             Click(Cell(boxes, 4), "m_button");
             Wait(1);
-            Assert.True(Account.HasBox("box_gift"));
+            Assert.True(account.HasBox("box_gift"));
             Assert.NotNull(View<StoreGrabView>());
         }
     }

@@ -1,21 +1,16 @@
 using System.Linq;
-using Assets.game.logic.account;
 using Assets.game.views.footerPanel;
 using Assets.game.views.roulette;
 using Assets.game.views.storeGrab;
-using DraneTro.Unity;
 using Xunit;
 
 namespace Game.Tests.Collection
 {
     public class RouletteTests : GameTest
     {
-        private static IAccount Account => Locator.Resolve<IAccount>();
-
         private static RouletteView OpenRoulette()
         {
-            StartGame();
-            Back();
+            StartAtHome();
             Click(View<FooterPanelView>(), "m_rouletteButton");
             Wait(1);
             return View<RouletteView>();
@@ -31,15 +26,15 @@ namespace Game.Tests.Collection
 
         private static int Items()
         {
-            return Account.knives.value.Length + Account.characters.value.Length + Account.boxes.value.Length;
+            return account.knives.value.Length + account.characters.value.Length + account.boxes.value.Length;
         }
 
         // A spin that costs the fees given: the strip stops on the award the popup shows, and the account
         // holds it on top of what the fees left.
         private static void Spin(RouletteView roulette, string button, int goldFee, int ticketFee)
         {
-            var gold = Account.gold.value - goldFee;
-            var tickets = Account.tickets.value - ticketFee;
+            var gold = account.gold.value - goldFee;
+            var tickets = account.tickets.value - ticketFee;
             var items = Items();
             Click(roulette, button);
             // Rolling: both buttons wait for the strip.
@@ -50,8 +45,8 @@ namespace Game.Tests.Collection
             var tile = Centre(roulette).model;
             var grab = View<StoreGrabView>();
             var amount = int.Parse(tile.amount.value.Substring(1));
-            Assert.Equal(gold + (tile.type.value == "gold" ? amount : 0), Account.gold.value);
-            Assert.Equal(tickets + (tile.type.value == "ticket" ? amount : 0), Account.tickets.value);
+            Assert.Equal(gold + (tile.type.value == "gold" ? amount : 0), account.gold.value);
+            Assert.Equal(tickets + (tile.type.value == "ticket" ? amount : 0), account.tickets.value);
             var currency = tile.type.value == "gold" || tile.type.value == "ticket";
             Assert.Equal(currency ? items : items + 1, Items());
             if (currency) Assert.Equal(tile.amount.value, Text(grab, "m_amountText"));
@@ -76,21 +71,21 @@ namespace Game.Tests.Collection
             Spin(roulette, "m_playTicketButton", 0, 1);
 
             // Between half the fee and the fee, the gold button spins for a rewarded ad, no gold taken.
-            Account.DecrementGold(Account.gold.value - 60);
+            account.DecrementGold(account.gold.value - 60);
             Wait(Frame);
             Spin(roulette, "m_playGoldButton", 0, 0);
 
             // Below half the fee and without tickets: both refused.
-            Account.DecrementGold(Account.gold.value - 40);
-            Account.DecrementTicket(Account.tickets.value);
+            account.DecrementGold(account.gold.value - 40);
+            account.DecrementTicket(account.tickets.value);
             Wait(Frame);
             Assert.False(roulette.m_playGoldButton.interactable);
             Click(roulette, "m_playGoldButton");
             Click(roulette, "m_playTicketButton");
             Wait(7);
             Assert.Null(View<StoreGrabView>());
-            Assert.Equal(40, Account.gold.value);
-            Assert.Equal(0, Account.tickets.value);
+            Assert.Equal(40, account.gold.value);
+            Assert.Equal(0, account.tickets.value);
         }
     }
 }

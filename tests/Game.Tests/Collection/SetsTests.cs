@@ -1,5 +1,4 @@
 using System.Linq;
-using Assets.game.logic.account;
 using Assets.game.views.collection;
 using Assets.game.views.footerPanel;
 using Assets.game.views.sets;
@@ -14,8 +13,6 @@ namespace Game.Tests.Collection
 {
     public class SetsTests : GameTest
     {
-        private static IAccount Account => Locator.Resolve<IAccount>();
-
         // The shown views in a slot of a set view.
         internal static Component[] Slot(Component view, string name)
         {
@@ -33,8 +30,7 @@ namespace Game.Tests.Collection
         [Fact]
         public void ClaimTheCollectedSetAfterItsPopupOnce()
         {
-            StartGame();
-            Back();
+            StartAtHome();
             Click(View<FooterPanelView>(), "m_SetsButton");
             Wait(1);
             var list = View<SetsPanelsView>();
@@ -52,13 +48,13 @@ namespace Game.Tests.Collection
             // The popup first; gold and the claim wait for it.
             var grab = View<StoreGrabView>();
             Assert.Equal("x100", Text(grab, "m_amountText"));
-            Assert.Equal(300, Account.gold.value);
-            Assert.Empty(Account.grabbedSets.value);
+            Assert.Equal(300, account.gold.value);
+            Assert.Empty(account.grabbedSets.value);
             Click(grab, "m_grabButton");
             Wait(1);
             Assert.Null(View<StoreGrabView>());
-            Assert.Equal(400, Account.gold.value);
-            Assert.Equal(new[] { "set_starter" }, Account.grabbedSets.value);
+            Assert.Equal(400, account.gold.value);
+            Assert.Equal(new[] { "set_starter" }, account.grabbedSets.value);
             Assert.Equal(0, Locator.Resolve<Assets.game.scenes.interators.SetsInteractor>().newItemSets.value);
 
             // Claimed sets go last; the starter's reward slot now shows the gold, the first slot keeps its item.

@@ -10,18 +10,11 @@ namespace Game.Tests.Gameplay
     // their OnClick and pointer events would.
     public class BoostTests : EngineTest
     {
-        private const float Frame = 1f / 30;
-
         public BoostTests()
         {
             JetPack.use = false;
             Box.createBox = false;
             Physics.gravity = new Vector3(0, -21, 0);
-        }
-
-        private static void Wait(float seconds)
-        {
-            for (var time = 0f; time < seconds; time += Frame) Frames.Step(Frame);
         }
 
         private static T Widget<T>() where T : MonoBehaviour

@@ -7,13 +7,6 @@ namespace Game.Tests.Gameplay
     // GameControl on a level built by the test, with no game around it.
     public class LevelSessionTests : EngineTest
     {
-        private const float Frame = 1f / 30;
-
-        private static void Wait(float seconds)
-        {
-            for (var time = 0f; time < seconds; time += Frame) Frames.Step(Frame);
-        }
-
         [Fact]
         public void ALevelGoesOfflineSpawnsItsCharacterAndRelaysItsEvents()
         {

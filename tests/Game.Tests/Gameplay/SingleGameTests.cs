@@ -31,12 +31,11 @@ namespace Game.Tests.Gameplay
         // Opens the first level as LevelInfo's Play does.
         private void OpenLevel()
         {
-            StartGame();
-            Back();
+            StartAtHome();
             m_level = Locator.Resolve<LevelsRepo>().GetChapters()[0].levels[0];
             UnityAction<Scene, LoadSceneMode> build = (scene, mode) => m_game = Level.Build();
             SceneManager.sceneLoaded += build;
-            Locator.Resolve<IAppRouter>().OpenPlayground(new SingleGameBundle(m_level, 1));
+            router.OpenPlayground(new SingleGameBundle(m_level, 1));
             Wait(2);
             SceneManager.sceneLoaded -= build;
         }

@@ -8,13 +8,6 @@ namespace Game.Tests.Gameplay
     // The level's traps and visual helpers on objects the test builds, as the level scene would hold them.
     public class TrapTests : EngineTest
     {
-        private const float Frame = 1f / 30;
-
-        private static void Wait(float seconds, float frame = Frame)
-        {
-            for (var time = 0f; time < seconds; time += frame) Frames.Step(frame);
-        }
-
         // An inspector value of a private serialized field.
         private static void Set(object target, string field, object value)
         {

@@ -1,8 +1,6 @@
 using System.Linq;
 using Assets.game.views.game;
 using Assets.game.views.levelInfo;
-using Assets.game.views.levelsMap.gridItems;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -15,8 +13,7 @@ namespace Game.Tests.Map
         {
             OpenMap();
             Finish("level_1", 2, 70);
-            var cell = Object.FindObjectsOfType<LM_LevelView>().Single(view => Text(view, "m_numText") == "1");
-            Click(cell, "m_button");
+            Click(Cell("1"), "m_button");
             var info = View<LevelInfoView>();
             Assert.Equal("Level 1", Text(info, "m_levelNumText"));
             Assert.Equal("Reward: 50", Text(info, "m_rewardText"));

@@ -19,14 +19,7 @@ namespace Game.Tests.Map
         private static void ScrollToEnd()
         {
             var list = View<LM_ChaptersListView>();
-            list.scroll.content.anchoredPosition = new Vector2(0, list.scroll.content.sizeDelta.y - list.rectTransform.rect.height);
-            list.scroll.onValueChanged.Invoke(new Vector2(0, 0));
-            Wait(Frame);
-        }
-
-        private static LM_LevelView Cell(string num)
-        {
-            return Object.FindObjectsOfType<LM_LevelView>().Single(cell => Text(cell, "m_numText") == num);
+            Collection.Lists.Scroll(list, list.scroll.content.sizeDelta.y - list.rectTransform.rect.height);
         }
 
         private static LM_LockedChapterView Locked(string num)

@@ -4,6 +4,7 @@ using Assets.game.logic.account;
 using Assets.game.logic.levelsRepo;
 using Assets.game.model.levels;
 using Assets.game.views.levelsMap;
+using Assets.game.views.levelsMap.gridItems;
 using Assets.game.views.mainMenu;
 using DraneTro.Unity;
 
@@ -19,6 +20,12 @@ namespace Game.Tests.Map
             Click(View<MainMenuView>(), "m_playButton");
             Wait(1);
             return View<LM_View>();
+        }
+
+        // The map's cell of the level with that number.
+        protected static LM_LevelView Cell(string num)
+        {
+            return UnityEngine.Object.FindObjectsOfType<LM_LevelView>().Single(cell => Text(cell, "m_numText") == num);
         }
 
         protected static LevelDef Level(string key)

@@ -23,9 +23,8 @@ namespace Game.Tests.Pvp
     {
         private static void OpenChooseMode()
         {
-            StartGame();
-            Back();
-            Locator.Resolve<IAppRouter>().OpenPvpChooseMode();
+            StartAtHome();
+            router.OpenPvpChooseMode();
             Wait(1);
         }
 
@@ -136,7 +135,7 @@ namespace Game.Tests.Pvp
         {
             OpenChooseMode();
             var gold = account.gold.value;
-            Locator.Resolve<IAppRouter>().OpenPvpGameResult(new PvpGameResultBundle
+            router.OpenPvpGameResult(new PvpGameResultBundle
             {
                 isWin = true,
                 position = 2,

@@ -17,13 +17,6 @@ namespace Game.Tests.Shell
 {
     public class HomeTests : ShellTest
     {
-        // The scroll snap stands in for the screen: only its current page is seen.
-        private static GameObject Page()
-        {
-            var snap = View<MainScrollView>().ScrollSnap;
-            return snap.transform.GetChild(snap.CurrentPage).gameObject;
-        }
-
         [Fact]
         public void PlayOpensTheLevelsMap()
         {

@@ -15,6 +15,13 @@ namespace Game.Tests.Shell
             Application.quitting += m_onQuit;
         }
 
+        // The scroll snap stands in for the screen: only its current page is seen.
+        protected static GameObject Page()
+        {
+            var snap = View<Assets.game.views.MainScrollView.MainScrollView>().ScrollSnap;
+            return snap.transform.GetChild(snap.CurrentPage).gameObject;
+        }
+
         protected bool quit { get { return m_quit; } }
 
         public void Dispose()

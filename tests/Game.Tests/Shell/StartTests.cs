@@ -33,8 +33,7 @@ namespace Game.Tests.Shell
             Assert.Equal("3", Text(header.ticket, "m_amount"));
             Assert.NotNull(Child(header, "m_settingsButton"));
             Assert.NotNull(View<FooterPanelView>());
-            var snap = View<MainScrollView>().ScrollSnap;
-            Assert.NotNull(snap.transform.GetChild(snap.CurrentPage).GetComponent<MainMenuView>());
+            Assert.NotNull(Page().GetComponent<MainMenuView>());
         }
 
         [Fact]

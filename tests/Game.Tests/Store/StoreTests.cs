@@ -23,8 +23,7 @@ namespace Game.Tests.Store
         // Home with the week bonus closed, then the footer's shop button.
         private static void OpenStore()
         {
-            StartGame();
-            Back();
+            StartAtHome();
             Click(View<FooterPanelView>(), "m_shopButton");
         }
 
