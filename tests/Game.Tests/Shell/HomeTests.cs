@@ -82,6 +82,17 @@ namespace Game.Tests.Shell
         }
 
         [Fact]
+        public void TheRouletteBadgeCountsTheSpinsTheTicketsPayFor()
+        {
+            StartAtHome();
+            var footer = View<FooterPanelView>();
+            Assert.Equal("3", Text(footer, "m_spinCount"));
+            account.DecrementTicket(3);
+            Wait(Frame);
+            Assert.Equal("", Text(footer, "m_spinCount"));
+        }
+
+        [Fact]
         public void APageIndexPastTheLastIsIgnored()
         {
             StartAtHome();

@@ -63,7 +63,8 @@ namespace Assets.game.app
             Locator.Register(new ResourcesService());
             Locator.Register(Resources.Load<AppSettings>("config/AppSettings"));
             Locator.Register<IServer>(new OfflineServer());
-            Locator.Register<IAccount>(new LocalAccount(storage));
+            var account = new LocalAccount(storage);
+            Locator.Register<IAccount>(account);
             Locator.Register<IAnalytics>(new MultiAnalytics(new IAnalytics[] {new AppMetricaAnalytics(), new AppsFlyerAnalytics(), new FirebaseAnalytics()}));
             Locator.Register<IStore>(new Purchasing.BillingStore());
             var adsService = new AdMobAdsService("ca-app-pub-3940256099942544~3347511713", new AdMobAdUnitIDs(), true);
@@ -110,7 +111,12 @@ namespace Assets.game.app
             footerPanelView = UIViews.Resolve<FooterPanelView, IFooterPaneModel>(Defines.UI.Footer, new FooterPanelModel
             {
                 newSets = Atom.Func(() => sets.newItemSets.value > 0 ? sets.newItemSets.value.ToString() : string.Empty),
-                canSpin = Atom.Value(string.Empty),
+                // The roulette badge counts the spins the held tickets pay for at the current fee.
+                canSpin = Atom.Func(() =>
+                {
+                    var spins = account.tickets.value / account.spinTicketFee.value;
+                    return spins > 0 ? spins.ToString() : string.Empty;
+                }),
                 newBonus = Atom.Func(() => adsTimeBonus.hasBonus.value || weekBonus.canGetNextBonus.value),
                 onShopClick = () => Navigate(m_router.OpenStore()),
                 onSetsClick = () => Navigate(m_router.OpenSets()),
