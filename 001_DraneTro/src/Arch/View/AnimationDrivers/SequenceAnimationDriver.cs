@@ -34,11 +34,7 @@ namespace DraneTro.Arch.View.AnimationDrivers
 				self.externStart = () => gameObject.SetActive(true);
 
 				var tween = Tween.sequence(Tween.delay(delay), self);
-				var completer = new Completer();
-				tween.externComplete = () => completer.Complete();
-				tween.externCancel = () => completer.Complete();
-				gameObject.StartTween(tween, ref m_tween);
-				return completer.future;
+				return gameObject.StartTweenAsFuture(tween, ref m_tween);
 			}
 			
 			return base.Show(view);
