@@ -30,14 +30,11 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
-        Bottom
+        Top
     }
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class CustomNativeTemplateAd

@@ -22,9 +22,6 @@ namespace UnityEngine
             }
         }
 
-        // Set by Unity only while a camera renders, and nothing renders here.
-        public static Camera current { get { return null; } }
-
         /// <summary>
         /// Pixels from the bottom left, and the depth in front of the camera as z. The camera looks
         /// along +z: its rotation is not applied, as positions here ignore rotation.

@@ -55,17 +55,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls the parameterless method of that name, private or inherited; an exception is logged.
+        /// Calls the method of that name that takes the given arguments, private or inherited; an exception is logged.
         /// </summary>
-        internal static object Call(Object target, string callback)
+        internal static object Call(Object target, string callback, params object[] args)
         {
             var key = (target.GetType(), callback);
             MethodInfo method;
-            if (!m_callbacks.TryGetValue(key, out method)) m_callbacks.Add(key, method = Find(key.Item1, callback));
+            if (!m_callbacks.TryGetValue(key, out method)) m_callbacks.Add(key, method = Find(key.Item1, callback, Type.GetTypeArray(args)));
             if (method == null) return null;
             try
             {
-                return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
+                return method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
             {
@@ -74,12 +74,12 @@ namespace UnityEngine
             }
         }
 
-        private static MethodInfo Find(Type type, string name)
+        private static MethodInfo Find(Type type, string name, Type[] parameters)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (; type != null; type = type.BaseType)
             {
-                var method = type.GetMethod(name, flags, null, Type.EmptyTypes, null);
+                var method = type.GetMethod(name, flags, null, parameters, null);
                 if (method != null) return method;
             }
             return null;
@@ -88,8 +88,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        private static float m_timeScale = 1f;
-
         public static int frameCount { get; private set; }
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
@@ -99,14 +97,13 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
         // Frames are simulated, so real time is the sum of the frames' unscaled steps.
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeScale { get { return m_timeScale; } set { m_timeScale = value; } }
 
         internal static void Advance(float step)
         {
             frameCount++;
             unscaledDeltaTime = step;
             unscaledTime += step;
-            deltaTime = step * m_timeScale;
+            deltaTime = step;
             time += deltaTime;
         }
     }

@@ -48,11 +48,6 @@ namespace UnityEngine
             return Instantiate(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return Instantiate(original, parent, false);
-        }
-
         /// <summary>
         /// Copies the whole GameObject of the original; references inside the copied hierarchy point
         /// at the copies. The copy runs Awake and OnEnable when it ends up active.

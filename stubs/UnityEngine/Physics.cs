@@ -1,7 +1,6 @@
 // Stand-in for Unity's physics: bodies and colliders keep their values, nothing is simulated; a ray is tested against collider bounds, and a trigger overlapping a collider gets the trigger messages.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -81,22 +80,7 @@ namespace UnityEngine
 
         private static void Send(Collider self, Collider other, string message)
         {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            foreach (var behaviour in self.GetComponents<MonoBehaviour>())
-                for (var type = behaviour.GetType(); type != null; type = type.BaseType)
-                {
-                    var method = type.GetMethod(message, flags, null, new[] { typeof(Collider) }, null);
-                    if (method == null) continue;
-                    try
-                    {
-                        method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, new object[] { other }, null);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                    break;
-                }
+            foreach (var behaviour in self.GetComponents<MonoBehaviour>()) Frames.Call(behaviour, message, other);
         }
 
         // No collisions are simulated, so there is nothing to ignore.

@@ -31,8 +31,7 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            var json = typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) || systemTypeInstance == typeof(TextAsset)
-                || systemTypeInstance == typeof(Object) && !File.Exists(file + ".prefab");
+            var json = typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) || systemTypeInstance == typeof(TextAsset);
             var art = !json && systemTypeInstance != typeof(Object) && systemTypeInstance != typeof(GameObject)
                 && !typeof(Component).IsAssignableFrom(systemTypeInstance);
             var key = json || art ? path + ":" + systemTypeInstance.FullName : path;

@@ -113,7 +113,7 @@ namespace UnityEngine
 
         public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
         public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
-        public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
+        public Vector2 pivot { get { return m_pivot; } }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
         public Vector2 anchoredPosition { get { return m_anchoredPosition; } set { m_anchoredPosition = value; } }
 

@@ -12,17 +12,11 @@ namespace UnityEngine.UI
         [SerializeField] private SpriteState m_SpriteState;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Image image { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
+        public Image image { get { return m_TargetGraphic; } }
         public SpriteState spriteState { get { return m_SpriteState; } set { m_SpriteState = value; } }
 
-        /// <summary>
-        /// As in Unity, an enabled CanvasGroup above (or on) the object that is not interactable blocks it.
-        /// </summary>
         public virtual bool IsInteractable()
         {
-            for (var t = transform; !(t is null); t = t.parent)
-                foreach (var group in t.GetComponents<CanvasGroup>())
-                    if (group.enabled && !group.interactable) return false;
             return m_Interactable;
         }
     }
